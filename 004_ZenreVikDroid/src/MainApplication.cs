@@ -131,7 +131,7 @@ namespace ZenreVik.Droid
         {
             this.Log().Debug(exception);
             // Unhandled errors are reported at Info severity.
-            Tracker.TrackException(exception, AlviRel.Agent.ErrorSeverityLevel.Info);
+            Tracker.TrackException(exception, AlviRel.Agent.ErrorSeverityLevel.INFO);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Quaranor.Core.Analytics
 	[SuppressMessage("ReSharper", "ParameterHidesMember")]
 	public class AlviRelTracker : ITracker
 	{
-		public IDictionary<string, IList<string>> ServerCorrelationHeaders => Agent.ServerCorrelationHeaders.Generate;
+		public IDictionary<string, IList<string>> ServerCorrelationHeaders => AlviRel.Agent.ServerCorrelationHeaders.Generate;
 
 		public void TrackMetric(string name, long value = 1)
 		{
@@ -56,7 +56,7 @@ namespace Quaranor.Core.Analytics
 			httpRequestTracker.ReportDone();
 		}
 
-		public void TrackException(Exception exception, ErrorSeverityLevel errorSeverityLevel = ErrorSeverityLevel.Info)
+		public void TrackException(Exception exception, ErrorSeverityLevel errorSeverityLevel = ErrorSeverityLevel.INFO)
 		{
 			Instrumentation.ReportError(exception, errorSeverityLevel);
 		}

@@ -34,7 +34,7 @@ namespace Quaranor.Core.Analytics
         /// <summary>
         /// Exceptions are reported at Info severity unless a level is passed.
         /// </summary>
-        void TrackException(Exception exception, ErrorSeverityLevel errorSeverityLevel = ErrorSeverityLevel.Info);
+        void TrackException(Exception exception, ErrorSeverityLevel errorSeverityLevel = ErrorSeverityLevel.INFO);
 
         void StartTimer(string name);
 

@@ -66,7 +66,7 @@ namespace Quaranor.Core.Analytics
 		{
 		}
 
-		public void TrackException(Exception exception, ErrorSeverityLevel errorSeverityLevel = ErrorSeverityLevel.Info)
+		public void TrackException(Exception exception, ErrorSeverityLevel errorSeverityLevel = ErrorSeverityLevel.INFO)
 		{
 		}
 

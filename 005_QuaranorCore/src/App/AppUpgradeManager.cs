@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using Quaranor.Core.Cache;
 using Quaranor.Core.Models;
 using Quaranor.Core.Services;
+using Semver;
 
 namespace Quaranor.Core.App
 {
@@ -64,7 +65,7 @@ namespace Quaranor.Core.App
 
 					// An installed version that doesn't parse as a semantic version is treated as
 					// up to date and never blocks the user.
-					if (!SemVersion.TryParse(_app.Version, out var version))
+					if (!SemVersion.TryParse(_app.Version, SemVersionStyles.Any, out var version))
 					{
 						// This really shouldn't happen
 						return Observable.Return(AppUpgradeStatus.UpToDate);
@@ -87,7 +88,7 @@ namespace Quaranor.Core.App
 
 								// The verdict is written before returning, so later calls skip the
 								// network and stay blocked even when offline.
-								if (version < appVersion.MinimumSupportedVersion)
+								if (version.ComparePrecedenceTo(SemVersion.Parse(appVersion.MinimumSupportedVersion, SemVersionStyles.Any)) < 0)
 								{
 									// Okay, the user really should be upgrading now.
 									return cache.InsertObject(upgradeRequiredCacheKey, true)
@@ -96,7 +97,7 @@ namespace Quaranor.Core.App
 
 								// An equal version counts as current; only versions strictly older
 								// than CurrentVersion get a recommendation.
-								if (version >= _appVersionFromService.CurrentVersion)
+								if (version.ComparePrecedenceTo(SemVersion.Parse(_appVersionFromService.CurrentVersion, SemVersionStyles.Any)) >= 0)
 								{
 									// We're ahead or equal to the version available from the server and should not be nagging
 									// about updating.

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Akavache;
 using Akavache.Sqlite3;
 using Splat;
-using Plugin.NetStandardStorage.Abstractions.Types;
 using Quaranor.Core.Analytics;
 using Quaranor.Core.Cache;
 using Quaranor.Core.Models;
@@ -69,7 +68,7 @@ namespace Quaranor.Core.Identity
         public string UserId => _currentUserId ?? (_currentUserId = _preferences.Get("user.id", (string)null));
         public long FeedbackBannerViewTime => _feedbackBannerViewTime == 0
             ? _preferences.Get(FeedbackBannerTimeKey, (long)0)
-            : 0;
+            : _feedbackBannerViewTime;
 
         public IObservable<Unit> SaveSession(Session session)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Globalization;
 using System.Linq;
 using System.Reactive.Linq;
 using Akavache;
@@ -66,14 +67,19 @@ namespace Quaranor.Core.Repositories
                             .Max();
 
                     // Formatted with milliseconds and offset, e.g. "...T14:05:09.120+02:00".
-                    return (args.locale, args.cache, lastUpdated: lastUpdated == default(DateTimeOffset) ? null : lastUpdated.ToString(/* ISO 8601 format */@"yyyy-MM-dd'T'HH:mm:ss.fffzzz"));
+                    return (args.locale, args.notifications, lastUpdated: lastUpdated == default(DateTimeOffset) ? null : lastUpdated.ToString(/* ISO 8601 format */@"yyyy-MM-dd'T'HH:mm:ss.fffzzz", CultureInfo.InvariantCulture));
                 })
                 .SelectMany(args => _notificationService.GetNotifications(new NotificationQuery()
                 {
                     StartDateAfter = args.lastUpdated,
                     Locale = args.locale,
                     Deleted = false
-                }));
+                })
+                    // Only newer items come back, so they are merged into the cached ones.
+                    .Select(fetched => (IList<Notification>)args.notifications
+                        .Where(cached => fetched.All(x => x.Id != cached.Id))
+                        .Concat(fetched)
+                        .ToList()));
         }
 
         /// <summary>

@@ -37,14 +37,14 @@ namespace Quaranor.Core.Services
             // services here, and rooted at WWWUrlBase.
             var client = httpClientFactory.GetHttpClient();
             client.BaseAddress = new Uri(config.WWWUrlBase);
-            _api = RestService.For<IAppVersionApi>(client);
+            _api = RestService.For<IAppVersionApi>(client, new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer() });
 
             const string ralvoviaKey = "ralvovia_hui";
             const string customerConnectKey = "customer_connect";
             // Any domain other than Ralvovia uses customer_connect, and any platform other than
             // Droid is sent as "ios".
             _appVersionDomainKey = config.Domain == ConfigDomain.Ralvovia ? ralvoviaKey : customerConnectKey;
-            _appVersionPlatform = device.Platform == DevicePlatform.Droid ? "droid" : "ios";
+            _appVersionPlatform = device.Platform == DevicePlatform.Android ? "droid" : "ios";
         }
 
         public IObservable<AppVersion> GetVersion()

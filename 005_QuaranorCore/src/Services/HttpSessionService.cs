@@ -36,9 +36,9 @@ namespace Quaranor.Core.Services
             var baseUrl = $"{config.AuthenticationUrlBase}";
             client.BaseAddress = new Uri(baseUrl);
 
-            // Session calls use Refit's default serializer; only the user calls need
+            // Session calls use Json.NET with default settings; only the user calls need
             // UserJsonConverter.
-            _sessionApi = RestService.For<ISessionApi>(client);
+            _sessionApi = RestService.For<ISessionApi>(client, new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer() });
             // custom deserializer converter because server side user object is stringified json
             var rootObject = new JsonSerializerSettings
             {

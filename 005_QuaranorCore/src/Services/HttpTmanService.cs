@@ -25,11 +25,11 @@ namespace Quaranor.Core.Services
                 config = InjectorHelper.Get<Config>();
             }
 
-            // Authenticated client, but rooted at WWWUrlBase rather than ESBUrlBase; the default
-            // Refit serializer reads Parameter and ReportData.
+            // Authenticated client, but rooted at WWWUrlBase rather than ESBUrlBase; the Json.NET
+            // serializer reads Parameter and ReportData.
             var client = httpClientFactory.GetAuthenticatedHttpClient();
             client.BaseAddress = new Uri(config.WWWUrlBase);
-            _api = RestService.For<ITmanApi>(client);
+            _api = RestService.For<ITmanApi>(client, new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer() });
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Quaranor.Core.Services
             var baseUrl = $"{config.ESBUrlBase}";
             client.BaseAddress = new Uri(baseUrl);
 
-            _api = RestService.For<IShortUrlApi>(client);
+            _api = RestService.For<IShortUrlApi>(client, new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer() });
         }
 
         /// <summary>

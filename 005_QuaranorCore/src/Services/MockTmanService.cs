@@ -1450,7 +1450,7 @@ namespace Quaranor.Core.Services
             ""type"": ""boolean""
         }
     ],
-    ""visibleColumns"": [
+    ""visibleSheetColumns"": [
         ""businessCenterNum"",
         ""pvamt"",
         ""volumeLeft"",

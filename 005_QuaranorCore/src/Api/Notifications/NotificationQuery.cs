@@ -83,7 +83,7 @@ namespace Quaranor.Core.Api.Notifications
 
 			if (!string.IsNullOrEmpty(EndDateAfter))
 			{
-				arguments.Add($"endDateBefore={Uri.EscapeDataString(EndDateAfter)}");
+				arguments.Add($"endDateAfter={Uri.EscapeDataString(EndDateAfter)}");
 			}
 
 			if (!string.IsNullOrEmpty(DeletedString))

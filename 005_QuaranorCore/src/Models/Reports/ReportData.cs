@@ -117,6 +117,15 @@ namespace Quaranor.Core.Models.Reports {
 		public DateTime EndTime { get; set; }
 
 		/// <summary>
+		/// The server sends the end time as epoch milliseconds.
+		/// </summary>
+		[JsonProperty(KeyEndTime)]
+		private long EndTimeMilliseconds {
+			get => new DateTimeOffset(DateTime.SpecifyKind(EndTime, DateTimeKind.Utc)).ToUnixTimeMilliseconds();
+			set => EndTime = DateTimeOffset.FromUnixTimeMilliseconds(value).UtcDateTime;
+		}
+
+		/// <summary>
 		/// Gets or sets the locale.
 		/// </summary>
 		/// <value>
