@@ -3,14 +3,12 @@ using Splat;
 using System.Reactive.Linq;
 using System.Reactive;
 using Quaranor.Core.Identity;
-using Quaranor.Core.Logging;
 using Quaranor.Core.Services;
 using static Quaranor.Core.InjectorHelper;
 using Quaranor.Core.Analytics;
 using Quaranor.Core.Extensions.IObservableExtensions;
 using Quaranor.Core.Extensions.ReactiveExtensions;
 using Quaranor.Localization;
-using Quaranor.Core.Extensions.ActionExtensions;
 
 namespace ZenreVik.Core
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Quaranor.Core;
-using Quaranor.Core.StateObjects;
 
 namespace ZenreVik.Core.Utils
 {

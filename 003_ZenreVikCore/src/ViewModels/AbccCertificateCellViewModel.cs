@@ -1,6 +1,4 @@
 using Quaranor.Core.Extensions.DateTimeExtensions;
-using Quaranor.Core.Extensions.StringExtensions;
-using ZenreVik.Core.Extensions.CollectionExtensions;
 using ZenreVik.Core.Models;
 
 namespace ZenreVik.Core.ViewModels

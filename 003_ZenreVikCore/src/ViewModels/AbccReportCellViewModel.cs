@@ -11,9 +11,7 @@ using ReactiveUI.Fody.Helpers;
 using Quaranor.Core.Extensions.DateTimeExtensions;
 using Quaranor.Core.Extensions.IObservableExtensions;
 using Quaranor.Core.Extensions.ReactiveExtensions;
-using Quaranor.Core.Extensions.StringExtensions;
 using Quaranor.Core.ViewModels;
-using ZenreVik.Core.Extensions.CollectionExtensions;
 using ZenreVik.Core.Models;
 
 namespace ZenreVik.Core.ViewModels

@@ -1,7 +1,6 @@
 using System;
 using System.Reactive.Linq;
 using Quaranor.Core.Extensions.DateTimeExtensions;
-using Quaranor.Core.Extensions.StringExtensions;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

@@ -66,8 +66,8 @@ namespace ZenreVik.Core.ViewModels
 
             shared
                 .MergeManyItems(x => x.GoToContestInfo)
-                .SelectMany(x => browser.OpenAsync(x.Item.ContestUrl).ToObservable())
-                .Catch<Unit, Exception>(e => HandleException(e, SharedResources.Error))
+                .SelectMany(x => browser.OpenAsync(x.Item.ContestUrl).ToObservable()
+                    .Catch<Unit, Exception>(e => HandleException(e, SharedResources.Error)))
                 .Subscribe();
 
             shared
@@ -78,7 +78,7 @@ namespace ZenreVik.Core.ViewModels
                         // The cell's flag follows the service result even when the opt-in fails,
                         // so a failed call leaves the cell showing not opted in.
                         x.Item.IsOptedIn = result.OptInSuccess;
-                    }))
+                    })
                 .SelectMany(result =>
                 {
                     if (!result.OptInSuccess)
@@ -99,7 +99,8 @@ namespace ZenreVik.Core.ViewModels
                     return LoadContests.Execute(true)
                         .Select(_ => Unit.Default);
                 })
-                .Catch<Unit, Exception>(e => HandleException(e, AppResources.ErrorMessageOptingIntoContestFailed))
+                // Caught per tap, so a failed opt-in leaves the next tap working.
+                .Catch<Unit, Exception>(e => HandleException(e, AppResources.ErrorMessageOptingIntoContestFailed)))
                 .Subscribe();
 
             // Connect only after every subscriber above is attached, so none of them misses the
@@ -119,8 +120,13 @@ namespace ZenreVik.Core.ViewModels
                         list.AddOrUpdate(contests);
                     });
                 })
+                .Do(_ => LastUpdated = DateTimeOffset.Now)
                 .Select(_ => Unit.Default)
                 .Subscribe();
+
+            // LoadContests reports its own failures, so the refresh just ends on one.
+            RefreshData = ReactiveCommand.CreateFromObservable(() => LoadContests.Execute(true)
+                .Catch(Observable.Empty<IList<Contest>>()));
 
             LoadContests
                 .ThrownExceptions
@@ -162,6 +168,10 @@ namespace ZenreVik.Core.ViewModels
         [ObservableAsProperty] public bool IsEmpty { get; } = false;
 
         public ReactiveCommand<bool?, IList<Contest>> LoadContests { get; }
+        /// <summary>Reloads the contests past the cache; ShowSwipeRefresh is true meanwhile.</summary>
+        public ReactiveCommand<Unit, IList<Contest>> RefreshData { get; }
+        public IObservable<bool> ShowSwipeRefresh => RefreshData.IsExecuting;
+        [Reactive] public DateTimeOffset? LastUpdated { get; private set; }
         public Interaction<string, Unit> ShowErrorMessage { get; }
         public Interaction<string, Unit> ShowOptInMessage { get; }
     }

@@ -4,9 +4,11 @@ using DynamicData.Binding;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
+using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Quaranor.Core;
@@ -24,6 +26,8 @@ namespace ZenreVik.Core.ViewModels
     {
         private const string SummaryKeyTotalAvailable = "totalAvailable";
         private const string SummaryKeyTotalNewThisMonth = "totalNewThisMonth";
+        private const string SummaryKeyPeriod = "period";
+        private const string SummaryKeyCspAmount = "cspAmount";
 
         private readonly SourceCache<FpvReportCellViewModel, int> _rowsCache;
         private readonly ReadOnlyObservableCollection<FpvReportCellViewModel> _rows;
@@ -36,6 +40,15 @@ namespace ZenreVik.Core.ViewModels
         [Reactive]
         public string TotalNewThisMonth { get; private set; }
 
+        [Reactive]
+        public string PeriodString { get; private set; }
+
+        [Reactive]
+        public string CspAmountString { get; private set; }
+
+        [Reactive]
+        public DateTimeOffset? LastUpdated { get; private set; }
+
         [ObservableAsProperty]
         public string ShopUrl { get; }
 
@@ -43,6 +56,9 @@ namespace ZenreVik.Core.ViewModels
         public bool IsBusy { get; }
 
         public ReactiveCommand<Unit, ReportData> LoadFpvReport { get; }
+        /// <summary>Reloads the report past the cache; ShowSwipeRefresh is true meanwhile.</summary>
+        public ReactiveCommand<Unit, ReportData> RefreshData { get; }
+        public IObservable<bool> ShowSwipeRefresh => RefreshData.IsExecuting;
         public ReactiveCommand<Unit, Unit> ShopSelected { get; }
 
         public Interaction<string, Unit> ShowAlertMessage { get; }
@@ -82,8 +98,11 @@ namespace ZenreVik.Core.ViewModels
             LoadFpvReport = ReactiveCommand.CreateFromObservable<Unit, ReportData>(
                 _ => repo.GetFpvReport(false),
                 outputScheduler: RxApp.MainThreadScheduler);
+            RefreshData = ReactiveCommand.CreateFromObservable<Unit, ReportData>(
+                _ => repo.GetFpvReport(true),
+                outputScheduler: RxApp.MainThreadScheduler);
 
-            LoadFpvReport
+            LoadFpvReport.Merge(RefreshData)
                 .Do(report =>
                 {
                     // A missing or empty total becomes "0", so the empty-report alert below still
@@ -106,8 +125,15 @@ namespace ZenreVik.Core.ViewModels
                         // reset.
                         this.TotalNewThisMonth = Convert.ToString(value);
                     }
+                    PeriodString = report.Summary.TryGetValue(SummaryKeyPeriod, out var period) ? Convert.ToString(period) : "";
+                    CspAmountString = report.Summary.TryGetValue(SummaryKeyCspAmount, out var amount) ? Convert.ToString(amount) : "";
+                    LastUpdated = DateTimeOffset.Now;
                 })
-                .Select(report => report.Document.Select(row => new FpvReportCellViewModel(report, row, ShopUrl, browser)))
+                // A row that can't be read fails that report alone, as a load error.
+                .SelectMany(report => Observable.Start(() => report.Document.Select(row => new FpvReportCellViewModel(report, row, ShopUrl, browser)).ToList(), ImmediateScheduler.Instance)
+                    .Catch((Exception e) => app.HandleException(e)
+                        .SelectMany(d => ShowErrorMessage.Handle(Properties.AppResources.ErrorMessageLoadingReportFailed))
+                        .Select(d => new List<FpvReportCellViewModel>())))
                 .Do(items =>
                 {
                     // Clearing and refilling inside one Edit sends a single changeset, so the UI
@@ -129,7 +155,7 @@ namespace ZenreVik.Core.ViewModels
             // Load failures go to the app's exception handler first and then to a generic error
             // message. The failure does not end the command's result pipeline.
             LoadFpvReport
-                .ThrownExceptions
+                .ThrownExceptions.Merge(RefreshData.ThrownExceptions)
                 .SelectMany(e => app.HandleException(e))
                 .SelectMany(d => ShowErrorMessage.Handle(Properties.AppResources.ErrorMessageLoadingReportFailed))
                 .Subscribe();

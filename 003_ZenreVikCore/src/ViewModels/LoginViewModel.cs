@@ -1,4 +1,3 @@
-using Essential.Interfaces;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System;
@@ -83,7 +82,7 @@ namespace ZenreVik.Core.ViewModels
                 x => x.Token,
                 CanLogin);
 
-            Login = ReactiveCommand.CreateFromObservable(
+            Login = ReactiveCommand.CreateFromObservable<Unit, bool>(
                 _ => LoginImpl(),
                 canLogin,
                 RxApp.MainThreadScheduler);
@@ -177,9 +176,9 @@ namespace ZenreVik.Core.ViewModels
                         // Other statuses yield false with no message.
                         switch (session.Status)
                         {
-                            case Session.Statuses.DifferentOperator:
+                            case Session.Statuses.CouldNotAuthenticateAtThisTime:
                                 return HandleShowErrorMessage(SharedResources.ErrorMessageCouldNotAuthenticate, session);
-                            case Session.Statuses.InvalidCredentials:
+                            case Session.Statuses.InvalidUserNameOrPassword:
                                 return HandleShowErrorMessage(SharedResources.ErrorMessageInvalidUsernameOrPassword, session);
                             case Session.Statuses.UserNotAllowed:
                                 return HandleShowErrorMessage(SharedResources.ErrorMessageUserNotAllowed, session);

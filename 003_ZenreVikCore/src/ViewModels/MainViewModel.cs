@@ -2,6 +2,7 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System;
 using System.Reactive;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Quaranor.Core;
 using Quaranor.Core.App;
@@ -67,7 +68,7 @@ namespace ZenreVik.Core.ViewModels
 
             // Both loads run again on every activation and finish independently. Either one alone
             // can reveal the section.
-            this.WhenActivated(disposables =>
+            this.WhenActivated((CompositeDisposable disposables) =>
             {
                 Observable.Return(Unit.Default).InvokeCommand(this, x => x.LoadUser);
                 Observable.Return(Unit.Default).InvokeCommand(this, x => x.LoadFpvReport);

@@ -8,12 +8,11 @@ using DynamicData.Binding;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System.Reactive;
+using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Collections.ObjectModel;
 using System.Reactive.Disposables;
-using Essential.Interfaces;
 using Quaranor.Core;
-using ZenreVik.Core.Extensions;
 using Splat;
 using Quaranor.Core.Models.Reports;
 using Quaranor.Core.ViewModels;
@@ -34,10 +33,12 @@ namespace ZenreVik.Core.ViewModels
 
 		public ReadOnlyObservableCollection<CommissionWeekItemViewModel> CommissionWeeks => _commissionWeeks;
 		public ReadOnlyObservableCollection<VolumeReportCellViewModel> ReportItems => _reportItems;
+		public IObservableCache<CommissionWeekItemViewModel, DateTime> AllCommissionWeeks => _commissionWeekCache;
 
 		[Reactive] public CommissionWeekItemViewModel SelectedWeek { get; set; }
 		[Reactive] public VolumeReportCellViewModel SelectedVolumeReportCellViewModel { get; set; }
 		[Reactive] public bool SortAscending { get; set; }
+		[Reactive] public DateTimeOffset? LastUpdated { get; private set; }
 
 		private readonly IComparer<VolumeReportCellViewModel> _volumeReportCellViewModelIComparer;
 		readonly ObservableAsPropertyHelper<IComparer<VolumeReportCellViewModel>> _selectedSortOrderComparer;
@@ -48,6 +49,9 @@ namespace ZenreVik.Core.ViewModels
 
 		public ReactiveCommand<Unit, IList<DateTime>> LoadCommissionWeeks { get; }
 		public ReactiveCommand<DateTime, ReportData> LoadVolumeReport { get; }
+		/// <summary>Reloads the selected week's report past the cache; Refresh is true meanwhile.</summary>
+		public ReactiveCommand<Unit, ReportData> RefreshData { get; }
+		public IObservable<bool> Refresh => RefreshData.IsExecuting;
 		public Interaction<string, Unit> ShowErrorMessage { get; }
 
 		private readonly bool _enableEnagagedQV;
@@ -71,6 +75,7 @@ namespace ZenreVik.Core.ViewModels
 			// Create command from repo call
 			LoadCommissionWeeks = ReactiveCommand.CreateFromObservable<Unit, IList<DateTime>>(_ => repo.GetCommissionWeeks(false), outputScheduler: RxApp.MainThreadScheduler);
 			LoadVolumeReport = ReactiveCommand.CreateFromObservable<DateTime, ReportData>(week => repo.GetVolumeReport(week, false), outputScheduler: RxApp.MainThreadScheduler);
+			RefreshData = ReactiveCommand.CreateFromObservable<Unit, ReportData>(_ => SelectedWeek == null ? Observable.Empty<ReportData>() : repo.GetVolumeReport(SelectedWeek.Week, true), outputScheduler: RxApp.MainThreadScheduler);
 
 			// Handle results or errors of command
 			LoadCommissionWeeks
@@ -85,7 +90,7 @@ namespace ZenreVik.Core.ViewModels
 						list.AddOrUpdate(weeks);
 					});
 				})
-				.Subscribe(d => SelectedWeek = CommissionWeeks.Count > 0 ? CommissionWeeks[0] : null);
+				.Subscribe(d => SelectedWeek = _commissionWeekCache.Items.OrderByDescending(x => x.Week).FirstOrDefault());
 
 			// A failure is passed to the app handler first, and then the user is shown the error
 			// message.
@@ -94,9 +99,14 @@ namespace ZenreVik.Core.ViewModels
 				.SelectMany(d => ShowErrorMessage.Handle(Properties.AppResources.ErrorMessageLoadingVolumeReportFailed))
 				.Subscribe();
 
-			// Each report row becomes one cell view model that also holds the whole report.
-			LoadVolumeReport
-				.Select(report => report.Document.Select(row => new VolumeReportCellViewModel(report, row)))
+			// Each report row becomes one cell view model that also holds the whole report. A row
+			// that can't be read fails that report alone, as a load error.
+			LoadVolumeReport.Merge(RefreshData)
+				.Do(_ => LastUpdated = DateTimeOffset.Now)
+				.SelectMany(report => Observable.Start(() => report.Document.Select(row => new VolumeReportCellViewModel(report, row)).ToList(), ImmediateScheduler.Instance)
+					.Catch((Exception e) => ralvoviaApp.HandleException(e)
+						.SelectMany(d => ShowErrorMessage.Handle(Properties.AppResources.ErrorMessageLoadingVolumeReportFailed))
+						.Select(d => new List<VolumeReportCellViewModel>())))
 				.Subscribe(items =>
 				{
 					_reportItemsCache.Edit(list =>
@@ -107,7 +117,7 @@ namespace ZenreVik.Core.ViewModels
 				});
 			
 			// Report failures show the same message as failures loading the weeks.
-			LoadVolumeReport.ThrownExceptions
+			LoadVolumeReport.ThrownExceptions.Merge(RefreshData.ThrownExceptions)
 				.SelectMany(e => ralvoviaApp.HandleException(e))
 				.SelectMany(d => ShowErrorMessage.Handle(Properties.AppResources.ErrorMessageLoadingVolumeReportFailed))
 				.Subscribe();
@@ -149,7 +159,7 @@ namespace ZenreVik.Core.ViewModels
 				// This loads only when no week is selected yet, using the first week in the order
 				// the repository returned.
 				this.WhenAnyObservable(x => x.LoadCommissionWeeks).FirstOrDefaultAsync()
-					.Select(list => list?.FirstOrDefault())
+					.Select(list => list?.Count > 0 ? list[0] : (DateTime?)null)
 					.Where(week => week.HasValue && SelectedWeek == null)
 					.InvokeCommand(LoadVolumeReport);
 
