@@ -27,7 +27,7 @@ namespace ZenreVik.Core.ViewModels
         private const string SummaryKeyTotalAvailable = "totalAvailable";
         private const string SummaryKeyTotalNewThisMonth = "totalNewThisMonth";
         private const string SummaryKeyPeriod = "period";
-        private const string SummaryKeyCspAmount = "cspAmount";
+        private const string SummaryKeyCspAmount = "totalAmountAvailable";
 
         private readonly SourceCache<FpvReportCellViewModel, int> _rowsCache;
         private readonly ReadOnlyObservableCollection<FpvReportCellViewModel> _rows;
