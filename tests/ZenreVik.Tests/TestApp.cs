@@ -28,7 +28,7 @@ namespace ZenreVik.Tests
 
             Injector.Inject("ZenreVik", "ZenreVikLegacy");
             InjectorHelper.RegisterSingleton<Config>(() => new Config(ConfigDomain.Ralvovia, null, null));
-            InjectorHelper.Register<ITracker>(() => new AlviRelTracker());
+            ZenreVik.Core.Injector.Inject();
             return dataDir;
         }
 
@@ -39,6 +39,18 @@ namespace ZenreVik.Tests
             await server.StartAsync();
             Start(server.GetHttpAddress());
             return server;
+        }
+
+        /// <summary>Waits for something the app does in the background.</summary>
+        public static async Task Until(Func<bool> condition, int seconds = 10)
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > deadline)
+                    throw new TimeoutException("The condition was not met in time.");
+                await Task.Delay(20);
+            }
         }
 
         /// <summary>A configuration whose backend is at the given address.</summary>
