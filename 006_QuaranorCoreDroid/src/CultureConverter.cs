@@ -17,15 +17,12 @@ namespace Quaranor.Core.Droid
 
         protected override Tuple<string, string, string> GetDeviceLanguageAndCountryAndScript()
         {
-            // Java locale strings look like "en", "en_US" or "sr_RS_#Latn". The last gives ("sr",
-            // "RS", "Latn") after the leading '#' is removed.
+            // Java locale strings look like "en", "en_US", "no_NO_NY" (a variant) or "sr_RS_#Latn". The
+            // last gives ("sr", "RS", "Latn"): a script is the last part and starts with '#'.
             var locale = Java.Util.Locale.Default.ToString().Split('_');
+            var script = locale.Length > 2 && locale[locale.Length - 1].StartsWith("#") ? locale[locale.Length - 1].Substring(1) : string.Empty;
 
-            return locale.Length == 3
-                ? new Tuple<string, string, string>(locale[0], locale[1], locale[2].Remove(0, 1))
-                : locale.Length == 2
-                    ? new Tuple<string, string, string>(locale[0], locale[1], string.Empty)
-                    : new Tuple<string, string, string>(locale[0], string.Empty, string.Empty);
+            return new Tuple<string, string, string>(locale[0], locale.Length > 1 ? locale[1] : string.Empty, script);
         }
     }
 }

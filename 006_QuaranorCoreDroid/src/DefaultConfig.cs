@@ -9,7 +9,7 @@ namespace Quaranor.Core.Droid
     /// </summary>
     public class DefaultConfig : Config
     {
-        public DefaultConfig(ConfigDomain domain = ConfigDomain.Default, IDevice device = null, ISessionManager sessionManager = null, ContentResolver contentResolver = null)
+        public DefaultConfig(ConfigDomain domain = ConfigDomain.Quaranor, IDevice device = null, ISessionManager sessionManager = null, ContentResolver contentResolver = null)
             : base(domain, device, sessionManager)
         {
             // ContentResolver must already be registered when this runs without one, which

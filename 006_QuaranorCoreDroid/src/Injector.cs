@@ -10,6 +10,7 @@ using Quaranor.Core.Droid;
 using Quaranor.Core.Droid.Contacts;
 using Quaranor.Core.Droid.Utils;
 using Quaranor.Localization;
+using Xamarin.Essentials.Interfaces;
 
 namespace Quaranor.Core.Droid
 {
@@ -25,7 +26,7 @@ namespace Quaranor.Core.Droid
             InjectorHelper.Register<Application>(() => application);
             // Singletons are created from their factories, so each system service is looked up
             // against the application context rather than a short-lived activity.
-            InjectorHelper.RegisterSingleton<PreferenceManager>(() => PreferenceManager.GetDefaultSharedPreferences(application));
+            InjectorHelper.RegisterSingleton<ISharedPreferences>(() => PreferenceManager.GetDefaultSharedPreferences(application));
             InjectorHelper.RegisterSingleton<ContentResolver>(() => application.ContentResolver);
             InjectorHelper.RegisterSingleton<AlarmManager>(() => (AlarmManager)application.GetSystemService(Context.AlarmService));
             InjectorHelper.RegisterSingleton<Android.Accounts.AccountManager>(() => Android.Accounts.AccountManager.Get(application));
@@ -33,6 +34,9 @@ namespace Quaranor.Core.Droid
             InjectorHelper.RegisterSingleton<Vibrator>(() => (Vibrator)application.GetSystemService(Context.VibratorService));
 
             // Core
+            InjectorHelper.Register<MessageSubscriber>(() => new MessageSubscriber());
+            InjectorHelper.Register<IConnectivity>(() => new ConnectivityImplementation());
+            InjectorHelper.RegisterSingleton<INtpClient>(() => new SntpClient());
             InjectorHelper.RegisterSingleton<IDateTimeManager>(() => new NtpDateTimeManager());
             InjectorHelper.RegisterSingleton<Config>(() => new DefaultConfig());
             // Resolves ContentResolver from the container, so it must stay after the

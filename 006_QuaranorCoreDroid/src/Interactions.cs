@@ -13,7 +13,7 @@ namespace Quaranor.Core.Droid
 {
     public static class Interactions
     {
-        public static void HandleMessageWithAlertDialog(InteractionContext<string, System.Reactive.Unit> interaction, AndroidX.Fragment.App.FragmentManager fragmentManager)
+        public static void HandleMessageWithAlertDialog(IInteractionContext<string, System.Reactive.Unit> interaction, AndroidX.Fragment.App.FragmentManager fragmentManager)
         {
             // Output is set right after Show, so the interaction completes before the user
             // dismisses the dialog.
@@ -21,7 +21,7 @@ namespace Quaranor.Core.Droid
             interaction.SetOutput(System.Reactive.Unit.Default);
         }
 
-        public static void HandleMessageWithSnackbar(InteractionContext<string, System.Reactive.Unit> interaction, ICoordinatable coordinatable)
+        public static void HandleMessageWithSnackbar(this IInteractionContext<string, System.Reactive.Unit> interaction, ICoordinatable coordinatable)
         {
             // Without a coordinator layout nothing is shown, but the output is still set so the
             // interaction counts as handled.
@@ -34,7 +34,7 @@ namespace Quaranor.Core.Droid
             HandleMessageWithSnackbar(interaction, coordinatable.CoordinatorLayout);
         }
 
-        public static void HandleMessageWithSnackbar(InteractionContext<string, System.Reactive.Unit> interaction, Android.Views.View view)
+        public static void HandleMessageWithSnackbar(IInteractionContext<string, System.Reactive.Unit> interaction, Android.Views.View view)
         {
             MakeSnackbar(interaction.Input, view);
             interaction.SetOutput(System.Reactive.Unit.Default);
@@ -49,7 +49,7 @@ namespace Quaranor.Core.Droid
             snackbar.Show();
         }
 
-        public static void HandleOpenLinkInteraction(InteractionContext<string, System.Reactive.Unit> interaction, Context context)
+        public static void HandleOpenLinkInteraction(this IInteractionContext<string, System.Reactive.Unit> interaction, Context context)
         {
             // Opens the link in whatever app handles ActionView for this URI, usually a browser.
             var browserIntent = new Intent(Intent.ActionView);

@@ -35,13 +35,13 @@ namespace Binding {
 				// The backing field is passed by reference so the looked-up view can be stored
 				// there and reused on later reads. The id must stay in step with the layout's id,
 				// or the lookup will not find this view.
-				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0900cb, ref this.__loading_bar_view);
+				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0800cb, ref this.__loading_bar_view);
 			}
 		}
 		
 		public global::Android.Widget.ProgressBar loading_bar {
 			get {
-				return this.FindView<global::Android.Widget.ProgressBar> (0x7f0900ca, ref this.__loading_bar);
+				return this.FindView<global::Android.Widget.ProgressBar> (0x7f0800ca, ref this.__loading_bar);
 			}
 		}
 	}
@@ -82,7 +82,7 @@ namespace Binding {
 				// This id and the toolbar id below are also used by the activity_main binding, and
 				// the toolbar id by activity_settings. Each binding keeps its own cached field, so
 				// a view cached here is not shared with other bindings.
-				return this.FindView<global::AndroidX.CoordinatorLayout.Widget.CoordinatorLayout> (0x7f09006f, ref this.__coordinator);
+				return this.FindView<global::AndroidX.CoordinatorLayout.Widget.CoordinatorLayout> (0x7f08006f, ref this.__coordinator);
 			}
 		}
 		
@@ -91,25 +91,25 @@ namespace Binding {
 				// fragment_market_list also declares market_detail_container with this id. A
 				// lookup scoped to a fragment's view finds only the container inside that
 				// fragment.
-				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0900cf, ref this.__market_detail_container);
+				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0800cf, ref this.__market_detail_container);
 			}
 		}
 		
 		public global::AndroidX.AppCompat.Widget.Toolbar toolbar {
 			get {
-				return this.FindView<global::AndroidX.AppCompat.Widget.Toolbar> (0x7f09014b, ref this.__toolbar);
+				return this.FindView<global::AndroidX.AppCompat.Widget.Toolbar> (0x7f08014b, ref this.__toolbar);
 			}
 		}
 
 		public global::Android.Widget.FrameLayout loading_bar_view {
 			get {
-				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0900cb, ref this.__loading_bar_view);
+				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0800cb, ref this.__loading_bar_view);
 			}
 		}
 
 		public global::Android.Widget.ProgressBar loading_bar {
 			get {
-				return this.FindView<global::Android.Widget.ProgressBar> (0x7f0900ca, ref this.__loading_bar);
+				return this.FindView<global::Android.Widget.ProgressBar> (0x7f0800ca, ref this.__loading_bar);
 			}
 		}
 	}
@@ -126,7 +126,7 @@ namespace Binding {
 		
 		private global::Google.Android.Material.BottomNavigation.BottomNavigationView __bottom_navigation;
 		
-		private global::Android.Widget.FrameLayout __container;
+		private global::Android.Widget.FrameLayout __content_host;
 		
 		private global::AndroidX.AppCompat.Widget.Toolbar __toolbar;
 		
@@ -154,27 +154,27 @@ namespace Binding {
 		
 		public global::AndroidX.CoordinatorLayout.Widget.CoordinatorLayout coordinator {
 			get {
-				return this.FindView<global::AndroidX.CoordinatorLayout.Widget.CoordinatorLayout> (0x7f09006f, ref this.__coordinator);
+				return this.FindView<global::AndroidX.CoordinatorLayout.Widget.CoordinatorLayout> (0x7f08006f, ref this.__coordinator);
 			}
 		}
 		
 		public global::Google.Android.Material.BottomNavigation.BottomNavigationView bottom_navigation {
 			get {
-				return this.FindView<global::Google.Android.Material.BottomNavigation.BottomNavigationView> (0x7f09004f, ref this.__bottom_navigation);
+				return this.FindView<global::Google.Android.Material.BottomNavigation.BottomNavigationView> (0x7f08004f, ref this.__bottom_navigation);
 			}
 		}
 		
-		public global::Android.Widget.FrameLayout container {
+		public global::Android.Widget.FrameLayout content_host {
 			get {
-				// activity_settings uses this same container id. Code that swaps fragments by id
+				// activity_settings uses this same content_host id. Code that swaps fragments by id
 				// should use the container of the activity it is currently running in.
-				return this.FindView<global::Android.Widget.FrameLayout> (0x7f09006b, ref this.__container);
+				return this.FindView<global::Android.Widget.FrameLayout> (0x7f08006b, ref this.__content_host);
 			}
 		}
 		
 		public global::AndroidX.AppCompat.Widget.Toolbar toolbar {
 			get {
-				return this.FindView<global::AndroidX.AppCompat.Widget.Toolbar> (0x7f09014b, ref this.__toolbar);
+				return this.FindView<global::AndroidX.AppCompat.Widget.Toolbar> (0x7f08014b, ref this.__toolbar);
 			}
 		}
 		
@@ -182,31 +182,31 @@ namespace Binding {
 			get {
 				// The four side-menu entries below are plain TextViews rather than menu items, so
 				// any click handling has to be attached to each view separately.
-				return this.FindView<global::Android.Widget.LinearLayout> (0x7f09011f, ref this.__side_menu);
+				return this.FindView<global::Android.Widget.LinearLayout> (0x7f08011f, ref this.__side_menu);
 			}
 		}
 		
 		public global::Android.Widget.TextView action_volume_report {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09003d, ref this.__action_volume_report);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08003d, ref this.__action_volume_report);
 			}
 		}
 		
 		public global::Android.Widget.TextView action_contests_list {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090032, ref this.__action_contests_list);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080032, ref this.__action_contests_list);
 			}
 		}
 		
 		public global::Android.Widget.TextView action_fpv_report {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090035, ref this.__action_fpv_report);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080035, ref this.__action_fpv_report);
 			}
 		}
 		
 		public global::Android.Widget.TextView action_abcc_report {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090029, ref this.__action_abcc_report);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080029, ref this.__action_abcc_report);
 			}
 		}
 	}
@@ -236,7 +236,7 @@ namespace Binding {
 		
 		public global::Android.Widget.TextView text1 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09013e, ref this.__text1);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08013e, ref this.__text1);
 			}
 		}
 	}
@@ -265,7 +265,7 @@ namespace Binding {
 		
 		public global::Android.Widget.TextView text1 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09013e, ref this.__text1);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08013e, ref this.__text1);
 			}
 		}
 	}
@@ -317,7 +317,7 @@ namespace Binding {
 		
 		public global::AndroidX.ConstraintLayout.Widget.ConstraintLayout expand_row {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.ConstraintLayout> (0x7f09008a, ref this.__expand_row);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.ConstraintLayout> (0x7f08008a, ref this.__expand_row);
 			}
 		}
 		
@@ -327,55 +327,55 @@ namespace Binding {
 		/// </summary>
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header1_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ac, ref this.__header1_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ac, ref this.__header1_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header2_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ad, ref this.__header2_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ad, ref this.__header2_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header3_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ae, ref this.__header3_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ae, ref this.__header3_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header4_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900af, ref this.__header4_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800af, ref this.__header4_guideline);
 			}
 		}
 		
 		public global::Android.Widget.TextView market {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f0900ce, ref this.__market);
+				return this.FindView<global::Android.Widget.TextView> (0x7f0800ce, ref this.__market);
 			}
 		}
 		
 		public global::Android.Widget.TextView total1 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09014e, ref this.__total1);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08014e, ref this.__total1);
 			}
 		}
 		
 		public global::Android.Widget.TextView total3 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090150, ref this.__total3);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080150, ref this.__total3);
 			}
 		}
 		
 		public global::Android.Widget.TextView total4 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090151, ref this.__total4);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080151, ref this.__total4);
 			}
 		}
 		
 		public global::Android.Widget.TextView total2 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09014f, ref this.__total2);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08014f, ref this.__total2);
 			}
 		}
 	}
@@ -414,6 +414,10 @@ namespace Binding {
 		private global::AndroidX.ConstraintLayout.Widget.Guideline __guideline_vertical;
 		
 		private global::AndroidX.ConstraintLayout.Widget.Guideline __guideline_horizontal;
+
+		private global::AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout __swipe_refresh_layout;
+
+		private global::Android.Widget.TextView __data_last_refreshed;
 		
 		[global::Android.Runtime.PreserveAttribute(Conditional=true)]
 		public fragment_market_list (global::Android.App.Activity client, global::Xamarin.Android.Design.OnLayoutItemNotFoundHandler itemNotFoundHandler = null) : 
@@ -429,37 +433,37 @@ namespace Binding {
 		
 		public global::AndroidX.ConstraintLayout.Widget.ConstraintLayout volume_report_screen {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.ConstraintLayout> (0x7f09016d, ref this.__volume_report_screen);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.ConstraintLayout> (0x7f08016d, ref this.__volume_report_screen);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900a8, ref this.__guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800a8, ref this.__guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header1_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ac, ref this.__header1_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ac, ref this.__header1_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header2_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ad, ref this.__header2_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ad, ref this.__header2_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header3_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ae, ref this.__header3_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ae, ref this.__header3_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header4_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900af, ref this.__header4_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800af, ref this.__header4_guideline);
 			}
 		}
 		
@@ -467,43 +471,57 @@ namespace Binding {
 			get {
 				// market_list_header uses this same spinner id. When both are in one view tree,
 				// the first match under the lookup root is the one returned.
-				return this.FindView<global::Android.Widget.Spinner> (0x7f09006a, ref this.__commission_week_spinner);
+				return this.FindView<global::Android.Widget.Spinner> (0x7f08006a, ref this.__commission_week_spinner);
 			}
 		}
 		
 		public global::AndroidX.RecyclerView.Widget.RecyclerView recycler_view {
 			get {
-				return this.FindView<global::AndroidX.RecyclerView.Widget.RecyclerView> (0x7f0900fd, ref this.__recycler_view);
+				return this.FindView<global::AndroidX.RecyclerView.Widget.RecyclerView> (0x7f0800fd, ref this.__recycler_view);
 			}
 		}
 		
 		public global::Android.Widget.FrameLayout loading_bar_view {
 			get {
-				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0900cb, ref this.__loading_bar_view);
+				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0800cb, ref this.__loading_bar_view);
 			}
 		}
 		
 		public global::Android.Widget.ProgressBar loading_bar {
 			get {
-				return this.FindView<global::Android.Widget.ProgressBar> (0x7f0900ca, ref this.__loading_bar);
+				return this.FindView<global::Android.Widget.ProgressBar> (0x7f0800ca, ref this.__loading_bar);
 			}
 		}
 		
 		public global::Android.Widget.FrameLayout market_detail_container {
 			get {
-				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0900cf, ref this.__market_detail_container);
+				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0800cf, ref this.__market_detail_container);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline guideline_vertical {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900aa, ref this.__guideline_vertical);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800aa, ref this.__guideline_vertical);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline guideline_horizontal {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900a9, ref this.__guideline_horizontal);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800a9, ref this.__guideline_horizontal);
+			}
+		}
+
+		public global::AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout swipe_refresh_layout {
+			get {
+				// This view and data_last_refreshed came after the generated table, so their ids
+				// come from the range that follows it (0x7f080180 on).
+				return this.FindView<global::AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout> (0x7f080185, ref this.__swipe_refresh_layout);
+			}
+		}
+
+		public global::Android.Widget.TextView data_last_refreshed {
+			get {
+				return this.FindView<global::Android.Widget.TextView> (0x7f080182, ref this.__data_last_refreshed);
 			}
 		}
 	}
@@ -540,31 +558,31 @@ namespace Binding {
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header1_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ac, ref this.__header1_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ac, ref this.__header1_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header2_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ad, ref this.__header2_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ad, ref this.__header2_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header3_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ae, ref this.__header3_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ae, ref this.__header3_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header4_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900af, ref this.__header4_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800af, ref this.__header4_guideline);
 			}
 		}
 		
 		public global::Android.Widget.Spinner commission_week_spinner {
 			get {
-				return this.FindView<global::Android.Widget.Spinner> (0x7f09006a, ref this.__commission_week_spinner);
+				return this.FindView<global::Android.Widget.Spinner> (0x7f08006a, ref this.__commission_week_spinner);
 			}
 		}
 	}
@@ -593,7 +611,7 @@ namespace Binding {
 		
 		public global::AndroidX.RecyclerView.Widget.RecyclerView recycler_view {
 			get {
-				return this.FindView<global::AndroidX.RecyclerView.Widget.RecyclerView> (0x7f0900fd, ref this.__recycler_view);
+				return this.FindView<global::AndroidX.RecyclerView.Widget.RecyclerView> (0x7f0800fd, ref this.__recycler_view);
 			}
 		}
 	}
@@ -680,49 +698,49 @@ namespace Binding {
 		/// </summary>
 		public global::AndroidX.ConstraintLayout.Widget.Guideline chart_left_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f090062, ref this.__chart_left_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f080062, ref this.__chart_left_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header1_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ac, ref this.__header1_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ac, ref this.__header1_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header2_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ad, ref this.__header2_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ad, ref this.__header2_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header3_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900ae, ref this.__header3_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800ae, ref this.__header3_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline header4_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0900af, ref this.__header4_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f0800af, ref this.__header4_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline row1_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f090101, ref this.__row1_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f080101, ref this.__row1_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline row2_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f090102, ref this.__row2_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f080102, ref this.__row2_guideline);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.Guideline row3_guideline {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f090103, ref this.__row3_guideline);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.Guideline> (0x7f080103, ref this.__row3_guideline);
 			}
 		}
 		
@@ -731,97 +749,97 @@ namespace Binding {
 				// volume_label and carryover_label head the rows whose cells are volume1..4 and
 				// carryover1..4. These cells line up under the same four header columns as
 				// total1..4.
-				return this.FindView<global::Android.Widget.TextView> (0x7f09016c, ref this.__volume_label);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08016c, ref this.__volume_label);
 			}
 		}
 		
 		public global::Android.Widget.TextView volume1 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090168, ref this.__volume1);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080168, ref this.__volume1);
 			}
 		}
 		
 		public global::Android.Widget.TextView volume3 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09016a, ref this.__volume3);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08016a, ref this.__volume3);
 			}
 		}
 		
 		public global::Android.Widget.TextView volume4 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09016b, ref this.__volume4);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08016b, ref this.__volume4);
 			}
 		}
 		
 		public global::Android.Widget.TextView volume2 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090169, ref this.__volume2);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080169, ref this.__volume2);
 			}
 		}
 		
 		public global::Android.Widget.TextView carryover_label {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09005d, ref this.__carryover_label);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08005d, ref this.__carryover_label);
 			}
 		}
 		
 		public global::Android.Widget.TextView carryover1 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090059, ref this.__carryover1);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080059, ref this.__carryover1);
 			}
 		}
 		
 		public global::Android.Widget.TextView carryover3 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09005b, ref this.__carryover3);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08005b, ref this.__carryover3);
 			}
 		}
 		
 		public global::Android.Widget.TextView carryover4 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09005c, ref this.__carryover4);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08005c, ref this.__carryover4);
 			}
 		}
 		
 		public global::Android.Widget.TextView carryover2 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09005a, ref this.__carryover2);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08005a, ref this.__carryover2);
 			}
 		}
 		
 		public global::AndroidX.ConstraintLayout.Widget.ConstraintLayout expand_row {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.ConstraintLayout> (0x7f09008a, ref this.__expand_row);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.ConstraintLayout> (0x7f08008a, ref this.__expand_row);
 			}
 		}
 		
 		public global::Android.Widget.TextView market {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f0900ce, ref this.__market);
+				return this.FindView<global::Android.Widget.TextView> (0x7f0800ce, ref this.__market);
 			}
 		}
 		
 		public global::Android.Widget.TextView total1 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09014e, ref this.__total1);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08014e, ref this.__total1);
 			}
 		}
 		
 		public global::Android.Widget.TextView total3 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090150, ref this.__total3);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080150, ref this.__total3);
 			}
 		}
 		
 		public global::Android.Widget.TextView total4 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f090151, ref this.__total4);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080151, ref this.__total4);
 			}
 		}
 		
 		public global::Android.Widget.TextView total2 {
 			get {
-				return this.FindView<global::Android.Widget.TextView> (0x7f09014f, ref this.__total2);
+				return this.FindView<global::Android.Widget.TextView> (0x7f08014f, ref this.__total2);
 			}
 		}
 		
@@ -831,7 +849,7 @@ namespace Binding {
 		/// </summary>
 		public global::ZenreVik.Droid.RalvoviaBarChart bar_chart {
 			get {
-				return this.FindView<global::ZenreVik.Droid.RalvoviaBarChart> (0x7f09004a, ref this.__bar_chart);
+				return this.FindView<global::ZenreVik.Droid.RalvoviaBarChart> (0x7f08004a, ref this.__bar_chart);
 			}
 		}
 		
@@ -839,7 +857,7 @@ namespace Binding {
 			get {
 				// A member named simply "view" resolves to a plain View. Its role is set by the
 				// layout, not by this binding.
-				return this.FindView<global::Android.Views.View> (0x7f090161, ref this.__view);
+				return this.FindView<global::Android.Views.View> (0x7f080161, ref this.__view);
 			}
 		}
 	}
@@ -867,7 +885,7 @@ namespace Binding {
 		
 		public global::ZenreVik.Droid.RalvoviaBarChart bar_chart {
 			get {
-				return this.FindView<global::ZenreVik.Droid.RalvoviaBarChart> (0x7f09004a, ref this.__bar_chart);
+				return this.FindView<global::ZenreVik.Droid.RalvoviaBarChart> (0x7f08004a, ref this.__bar_chart);
 			}
 		}
 	}
@@ -882,7 +900,7 @@ namespace Binding {
 	internal sealed class activity_settings : global::Xamarin.Android.Design.LayoutBinding {
 		private global::Android.Widget.RelativeLayout __settings_screen;
 		
-		private global::Android.Widget.FrameLayout __container;
+		private global::Android.Widget.FrameLayout __content_host;
 		
 		private global::AndroidX.AppCompat.Widget.Toolbar __toolbar;
 		
@@ -900,19 +918,19 @@ namespace Binding {
 		
 		public global::Android.Widget.RelativeLayout settings_screen {
 			get {
-				return this.FindView<global::Android.Widget.RelativeLayout> (0x7f09011a, ref this.__settings_screen);
+				return this.FindView<global::Android.Widget.RelativeLayout> (0x7f08011a, ref this.__settings_screen);
 			}
 		}
 		
-		public global::Android.Widget.FrameLayout container {
+		public global::Android.Widget.FrameLayout content_host {
 			get {
-				return this.FindView<global::Android.Widget.FrameLayout> (0x7f09006b, ref this.__container);
+				return this.FindView<global::Android.Widget.FrameLayout> (0x7f08006b, ref this.__content_host);
 			}
 		}
 		
 		public global::AndroidX.AppCompat.Widget.Toolbar toolbar {
 			get {
-				return this.FindView<global::AndroidX.AppCompat.Widget.Toolbar> (0x7f09014b, ref this.__toolbar);
+				return this.FindView<global::AndroidX.AppCompat.Widget.Toolbar> (0x7f08014b, ref this.__toolbar);
 			}
 		}
 	}
@@ -937,6 +955,10 @@ namespace Binding {
 
 		private global::Android.Widget.ProgressBar __loading_bar;
 
+		private global::AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout __swipe_refresh_layout;
+
+		private global::Android.Widget.TextView __data_last_refreshed;
+
 		[global::Android.Runtime.PreserveAttribute(Conditional=true)]
 		public fragment_contests_list (global::Android.App.Activity client, global::Xamarin.Android.Design.OnLayoutItemNotFoundHandler itemNotFoundHandler = null) : 
 				base (client, itemNotFoundHandler)
@@ -951,13 +973,13 @@ namespace Binding {
 		
 		public global::AndroidX.ConstraintLayout.Widget.ConstraintLayout contests_screen {
 			get {
-				return this.FindView<global::AndroidX.ConstraintLayout.Widget.ConstraintLayout> (0x7f09006e, ref this.__contests_screen);
+				return this.FindView<global::AndroidX.ConstraintLayout.Widget.ConstraintLayout> (0x7f08006e, ref this.__contests_screen);
 			}
 		}
 		
 		public global::Android.Widget.ImageView banner_image {
 			get {
-				return this.FindView<global::Android.Widget.ImageView> (0x7f090049, ref this.__banner_image);
+				return this.FindView<global::Android.Widget.ImageView> (0x7f080049, ref this.__banner_image);
 			}
 		}
 		
@@ -965,25 +987,37 @@ namespace Binding {
 			get {
 				// Showing or hiding empty_view against the recycler view is left to the caller.
 				// This binding only resolves the views.
-				return this.FindView<global::Android.Widget.TextView> (0x7f090083, ref this.__empty_view);
+				return this.FindView<global::Android.Widget.TextView> (0x7f080083, ref this.__empty_view);
 			}
 		}
 		
 		public global::AndroidX.RecyclerView.Widget.RecyclerView recycler_view {
 			get {
-				return this.FindView<global::AndroidX.RecyclerView.Widget.RecyclerView> (0x7f0900fd, ref this.__recycler_view);
+				return this.FindView<global::AndroidX.RecyclerView.Widget.RecyclerView> (0x7f0800fd, ref this.__recycler_view);
 			}
 		}
 		
 		public global::Android.Widget.FrameLayout loading_bar_view {
 			get {
-				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0900cb, ref this.__loading_bar_view);
+				return this.FindView<global::Android.Widget.FrameLayout> (0x7f0800cb, ref this.__loading_bar_view);
 			}
 		}
 
 		public global::Android.Widget.ProgressBar loading_bar {
 			get {
-				return this.FindView<global::Android.Widget.ProgressBar> (0x7f0900ca, ref this.__loading_bar);
+				return this.FindView<global::Android.Widget.ProgressBar> (0x7f0800ca, ref this.__loading_bar);
+			}
+		}
+
+		public global::AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout swipe_refresh_layout {
+			get {
+				return this.FindView<global::AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout> (0x7f080185, ref this.__swipe_refresh_layout);
+			}
+		}
+
+		public global::Android.Widget.TextView data_last_refreshed {
+			get {
+				return this.FindView<global::Android.Widget.TextView> (0x7f080182, ref this.__data_last_refreshed);
 			}
 		}
 	}

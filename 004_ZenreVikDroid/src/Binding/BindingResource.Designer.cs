@@ -8,6 +8,7 @@ using AndroidX.CardView.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using AndroidX.CoordinatorLayout.Widget;
 using AndroidX.RecyclerView.Widget;
+using AndroidX.SwipeRefreshLayout.Widget;
 using Google.Android.Material.TextField;
 using Xamarin.Android.Design;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
@@ -121,6 +122,10 @@ namespace Binding
 		private RecyclerView __recycler_view;
 		private FrameLayout __loading_bar_view;
 		private ProgressBar __loading_bar;
+		private SwipeRefreshLayout __swipe_refresh_layout;
+		private TextView __data_last_refreshed;
+		private TextView __csp_period_text;
+		private TextView __csp_amount_value;
 
 		[Preserve(Conditional = true)]
 		public fragment_fpv_report(Activity client, OnLayoutItemNotFoundHandler itemNotFoundHandler = null)
@@ -140,6 +145,10 @@ namespace Binding
 		public RecyclerView recycler_view => FindView<RecyclerView>(2131230973, ref __recycler_view);
 		public FrameLayout loading_bar_view => FindView<FrameLayout>(2131230923, ref __loading_bar_view);
 		public ProgressBar loading_bar => FindView<ProgressBar>(2131230922, ref __loading_bar);
+		public SwipeRefreshLayout swipe_refresh_layout => FindView<SwipeRefreshLayout>(2131231109, ref __swipe_refresh_layout);
+		public TextView data_last_refreshed => FindView<TextView>(2131231106, ref __data_last_refreshed);
+		public TextView csp_period_text => FindView<TextView>(2131231105, ref __csp_period_text);
+		public TextView csp_amount_value => FindView<TextView>(2131231104, ref __csp_amount_value);
 	}
 
 	internal sealed class layout_contest_item_title : LayoutBinding
@@ -303,6 +312,12 @@ namespace Binding
 		private Button __login_button;
 		private TextView __forgot_password_link;
 		private ProgressBar __busy_indicator;
+		private CheckBox __login_with_token;
+		private TextView __token_label;
+		private TextInputLayout __token_layout;
+		private TextInputEditText __token_input;
+		private Group __token_group;
+		private TextView __error_message;
 
 		[Preserve(Conditional = true)]
 		public activity_login(Activity client, OnLayoutItemNotFoundHandler itemNotFoundHandler = null)
@@ -332,6 +347,12 @@ namespace Binding
 		public Button login_button => FindView<Button>(2131230924, ref __login_button);
 		public TextView forgot_password_link => FindView<TextView>(2131230877, ref __forgot_password_link);
 		public ProgressBar busy_indicator => FindView<ProgressBar>(2131230806, ref __busy_indicator);
+		public CheckBox login_with_token => FindView<CheckBox>(2131231108, ref __login_with_token);
+		public TextView token_label => FindView<TextView>(2131231112, ref __token_label);
+		public TextInputLayout token_layout => FindView<TextInputLayout>(2131231113, ref __token_layout);
+		public TextInputEditText token_input => FindView<TextInputEditText>(2131231111, ref __token_input);
+		public Group token_group => FindView<Group>(2131231110, ref __token_group);
+		public TextView error_message => FindView<TextView>(2131231107, ref __error_message);
 	}
 
 	internal sealed class layout_volume_report_chart : LayoutBinding

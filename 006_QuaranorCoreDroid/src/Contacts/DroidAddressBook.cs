@@ -12,7 +12,6 @@ using Android.Net;
 using Android.Provider;
 using Quaranor.Core.Contacts;
 using Quaranor.Core.Models.Contacts;
-using Quaranor.Core.Properties;
 
 namespace Quaranor.Core.Droid.Contacts
 {
@@ -313,7 +312,7 @@ namespace Quaranor.Core.Droid.Contacts
                                                     Name = c.GetString(ContactsContract.CommonDataKinds.Relation.InterfaceConsts.Name)
                                                 };
 
-            // Data2 holds the relation type; any value not mapped below becomes Custom.
+            // Data2 holds the relation type; any value not mapped below becomes Other.
             RelationDataKind kind = (RelationDataKind) c.GetInt(c.GetColumnIndex(ContactsContract.Data.InterfaceConsts.Data2));
             switch (kind) {
                 case RelationDataKind.Assistant:
@@ -353,7 +352,7 @@ namespace Quaranor.Core.Droid.Contacts
                     relation.Kind = RelationshipKind.Brother;
                     break;
                 default:
-                    relation.Kind = RelationshipKind.Custom;
+                    relation.Kind = RelationshipKind.Other;
                     break;
             }
 
@@ -496,8 +495,8 @@ namespace Quaranor.Core.Droid.Contacts
 
         private static OrganizationKind ToOrganizationKind(this OrganizationDataKind organizationKind)
         {
-            // Only Work has its own kind; every other type becomes Custom.
-            return organizationKind == OrganizationDataKind.Work ? OrganizationKind.Work : OrganizationKind.Custom;
+            // Only Work has its own kind; every other type becomes Other.
+            return organizationKind == OrganizationDataKind.Work ? OrganizationKind.Work : OrganizationKind.Other;
         }
 
         private static InstantMessagingService ToInstantMessagingService(this IMProtocolDataKind protocolKind)
@@ -512,7 +511,7 @@ namespace Quaranor.Core.Droid.Contacts
                 case IMProtocolDataKind.Skype:
                     return InstantMessagingService.Skype;
                 case IMProtocolDataKind.GoogleTalk:
-                    return InstantMessagingService.GoogleTalk;
+                    return InstantMessagingService.Google;
                 case IMProtocolDataKind.Qq:
                     return InstantMessagingService.QQ;
                 case IMProtocolDataKind.Icq:
@@ -520,7 +519,7 @@ namespace Quaranor.Core.Droid.Contacts
                 case IMProtocolDataKind.Jabber:
                     return InstantMessagingService.Jabber;
                 default:
-                    return InstantMessagingService.Custom;
+                    return InstantMessagingService.Other;
             }
         }
     }

@@ -44,7 +44,7 @@ namespace Quaranor.Core.Droid.Fragments
 
         public override void OnDestroy()
         {
-            Messenger.Dispose();
+            Messenger?.Dispose();
 
             base.OnDestroy();
         }

@@ -1,6 +1,11 @@
 using Android.OS;
 using ReactiveUI.AndroidX;
 using Quaranor.Core.Droid.Activities;
+using Android.Runtime;
+using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
+using System.Reactive;
+using Quaranor.Core.Droid.Utils;
 
 namespace Quaranor.Core.Droid.Fragments
 {
@@ -76,5 +81,23 @@ namespace Quaranor.Core.Droid.Fragments
         /// Logs nothing when the host is not a BaseActivity.
         /// </summary>
         public void LogTime(string message) => BaseActivity?.LogTime(this, message);
+    }
+
+    /// <summary>
+    /// Gives ReactiveUI bindings a typed ViewModel. The [Reactive] attribute makes changes to it
+    /// raise notifications.
+    /// </summary>
+    public class BasePreferenceFragment<TViewModel> : BasePreferenceFragment, IViewFor<TViewModel> where TViewModel : class
+    {
+        protected BasePreferenceFragment()
+        {
+        }
+
+        [Reactive] public TViewModel ViewModel { get; set; }
+
+        /// <summary>
+        /// The untyped setter throws InvalidCastException for a view model of another type.
+        /// </summary>
+        object IViewFor.ViewModel { get => ViewModel; set => ViewModel = (TViewModel) value; }
     }
 }

@@ -3,6 +3,7 @@ using Android.App;
 using Android.OS;
 using Android.Views;
 using Binding;
+using Quaranor.Localization.Properties;
 
 namespace Quaranor.Core.Droid.Fragments
 {
@@ -34,7 +35,7 @@ namespace Quaranor.Core.Droid.Fragments
             return new AlertDialog.Builder(Activity)
                    .SetView(inflated)
                    .SetCancelable(true)
-                   .SetPositiveButton("OK", (sender, args) => Dismiss())
+                   .SetPositiveButton(SharedResources.Ok, (sender, args) => Dismiss())
                    .Create();
         }
     }

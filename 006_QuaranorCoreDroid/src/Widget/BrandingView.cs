@@ -89,10 +89,10 @@ namespace Quaranor.Core.Droid.Widget
 
         protected override void Dispose(bool disposing)
         {
-            base.Dispose(disposing);
             var drawable = (BitmapDrawable) Drawable;
             var bitmap = drawable?.Bitmap;
             bitmap?.Recycle();
+            base.Dispose(disposing);
         }
     }
 }

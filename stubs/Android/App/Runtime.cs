@@ -1,8 +1,26 @@
-// Stand-in for Android.Runtime: the runtime's unhandled-exception hook, raised by the device host.
+// Stand-in for Android.Runtime: the runtime's unhandled-exception hook (raised by the device host), handle
+// ownership and the binding attributes; and for Android.Util.Log.
 using System;
 
 namespace Android.Runtime
 {
+    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class RegisterAttribute : Attribute
+    {
+        public RegisterAttribute(string name) { Name = name; }
+        public string Name { get; }
+        public bool DoNotGenerateAcw { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class PreserveAttribute : Attribute
+    {
+        public bool AllMembers { get; set; }
+        public bool Conditional { get; set; }
+    }
+
     public class RaiseThrowableEventArgs : EventArgs
     {
         public RaiseThrowableEventArgs(Exception e) { Exception = e; }

@@ -1,8 +1,10 @@
 // Stand-in for the Android side of Xamarin.Essentials: preferences in the device's data folder, the
-// browser (an opened URL is kept for the device screen instead of leaving the app), app info and connectivity.
+// browser (an opened URL is kept for the device screen instead of leaving the app), app info, connectivity and
+// the platform hooks; and for Plugin.Permissions, whose requests the device grants (the user allows).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 using System.Threading.Tasks;
@@ -13,7 +15,7 @@ namespace Xamarin.Essentials
     {
         private static readonly object Gate = new object();
 
-        private static string FilePath => Path.Combine(Android.Content.Context.DataDirectory, "preferences.json");
+        private static string FilePath => Path.Combine(global::Android.Content.Context.DataDirectory, "preferences.json");
 
         private static Dictionary<string, string> Load() => File.Exists(FilePath)
             ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
@@ -79,5 +81,57 @@ namespace Xamarin.Essentials
     public static class Connectivity
     {
         public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+    }
+
+    public static class Platform
+    {
+        public static void Init(global::Android.App.Activity activity, global::Android.OS.Bundle bundle) => CurrentActivity = activity;
+
+        public static global::Android.App.Activity CurrentActivity { get; private set; }
+
+        /// <summary>Essentials asks the device for no permission itself, so no request waits for this result.</summary>
+        public static void OnRequestPermissionsResult(int requestCode, string[] permissions, global::Android.Content.PM.Permission[] grantResults) { }
+    }
+}
+
+namespace Plugin.Permissions.Abstractions
+{
+    public enum Permission { Contacts }
+
+    public enum PermissionStatus { Denied, Granted }
+
+    public interface IPermissions
+    {
+        Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission);
+        Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions);
+    }
+}
+
+namespace Plugin.Permissions
+{
+    using Plugin.Permissions.Abstractions;
+
+    /// <summary>The device's permission state: nothing is granted until asked for, and the user allows each request.</summary>
+    public class PermissionsImplementation : IPermissions
+    {
+        private readonly HashSet<Permission> _granted = new HashSet<Permission>();
+
+        public static PermissionsImplementation Current { get; } = new PermissionsImplementation();
+
+        public Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission)
+        {
+            lock (_granted)
+                return Task.FromResult(_granted.Contains(permission) ? PermissionStatus.Granted : PermissionStatus.Denied);
+        }
+
+        public Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions)
+        {
+            lock (_granted)
+                _granted.UnionWith(permissions);
+            return Task.FromResult(permissions.ToDictionary(p => p, _ => PermissionStatus.Granted));
+        }
+
+        /// <summary>Requests are answered at once, so no result arrives later.</summary>
+        public void OnRequestPermissionsResult(int requestCode, string[] permissions, global::Android.Content.PM.Permission[] grantResults) { }
     }
 }
