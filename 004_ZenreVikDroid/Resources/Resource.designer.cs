@@ -123,7 +123,6 @@ namespace ZenreVik.Droid
             public const int csp_amount_value = 0x7f080180;
             public const int csp_period_text = 0x7f080181;
             public const int data_last_refreshed = 0x7f080182;
-            public const int error_message = 0x7f080183;
             public const int login_with_token = 0x7f080184;
             public const int swipe_refresh_layout = 0x7f080185;
             public const int token_group = 0x7f080186;

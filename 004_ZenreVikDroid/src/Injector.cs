@@ -7,8 +7,8 @@ namespace ZenreVik.Droid
     {
         public static void Inject()
         {
-            // Singleton, so every Config lookup shares this one China-domain instance.
-            InjectorHelper.RegisterSingleton<Config>(() => new DefaultConfig(ConfigDomain.China, null, null, null));
+            // Singleton, so every Config lookup shares this one Ralvovia-domain instance.
+            InjectorHelper.RegisterSingleton<Config>(() => new DefaultConfig(ConfigDomain.Ralvovia, null, null, null));
         }
     }
 }

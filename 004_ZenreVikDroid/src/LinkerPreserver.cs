@@ -1,4 +1,4 @@
-using Android.Preferences;
+using AndroidX.Preference;
 using Android.Views;
 
 namespace ZenreVik.Droid

@@ -18,11 +18,7 @@ using SQLitePCL;
 using Quaranor.Core;
 using Quaranor.Core.Analytics;
 using Quaranor.Core.Droid;
-using Quaranor.Core.Droid.Activities.Login;
-using Quaranor.Core.Droid.Helpers;
-using Quaranor.Core.Helpers;
 using Quaranor.Core.Identity;
-using Quaranor.Core.Localization;
 
 namespace ZenreVik.Droid
 {
@@ -61,7 +57,7 @@ namespace ZenreVik.Droid
 
             // Storage setup runs before the injectors, presumably so cached services find SQLite
             // ready; Batteries_V2.Init is passed as the SQLite initializer.
-            Registrations.Start("ZenreVik", Batteries_V2.Init);
+            Akavache.Sqlite3.Registrations.Start("ZenreVik", Batteries_V2.Init);
 
             RegisterActivityLifecycleCallbacks(this);
 

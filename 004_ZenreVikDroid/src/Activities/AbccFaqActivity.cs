@@ -13,7 +13,7 @@ namespace ZenreVik.Droid.Activities
     /// navigation has a target.
     /// </summary>
     [Activity(Theme = "@style/AppTheme.NoActionBar", ParentActivity = typeof(MainActivity))]
-    [MetaData("android.support.PARENT_ACTIVITY", Value = "ZenreVik.Droid.MainActivity")]
+    [MetaData("android.support.PARENT_ACTIVITY", Value = "ZenreVik.Droid.Activities.MainActivity")]
     public class AbccFaqActivity : ZenreVikBaseActivity
     {
         public static Intent CreateIntent(Context context)

@@ -70,7 +70,7 @@ namespace ZenreVik.Droid.Activities {
 			Binding = new activity_main(this);
 			CoordinatorLayout = Binding.coordinator;
 
-			Utils.Init(this);
+			MikePhil.Charting.Util.Utils.Init(this);
 			ViewModel = new MainViewModel();
 
 			// A null Resources falls back to single-pane with bottom navigation.

@@ -23,7 +23,7 @@ using Quaranor.Core.Droid;
 namespace ZenreVik.Droid.Activities
 {
     [Activity(ParentActivity = typeof(MainActivity), Theme = "@style/AppTheme.NoActionBar")]
-    [MetaData("android.support.PARENT_ACTIVITY", Value = "ZenreVik.Droid.MarketListActivity")]
+    [MetaData("android.support.PARENT_ACTIVITY", Value = "ZenreVik.Droid.Activities.MainActivity")]
     public class MarketDetailActivity : ZenreVikBaseActivity<VolumeReportViewModel>, ICoordinatable
     {
         private const string ExtraWeeksBack = "weeksBack";

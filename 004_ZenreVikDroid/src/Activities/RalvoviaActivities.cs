@@ -57,7 +57,7 @@ namespace ZenreVik.Droid.Activities
             get { return AppUpgradeActivity.CreateIntent; }
         }
 
-        public override Branding GetBrandingType() => Branding.Ralvovia;
+        public override Branding GetBrandingType() => Branding.None;
     }
 
     /// <summary>

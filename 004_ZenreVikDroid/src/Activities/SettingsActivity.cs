@@ -13,7 +13,7 @@ namespace ZenreVik.Droid.Activities {
    /// Up navigation targets MainActivity.
    /// </summary>
    [Activity(ParentActivity = typeof(MainActivity), Theme = "@style/AppTheme.NoActionBar")]
-   [MetaData("android.support.PARENT_ACTIVITY", Value = "ZenreVik.Droid.MainActivity")]
+   [MetaData("android.support.PARENT_ACTIVITY", Value = "ZenreVik.Droid.Activities.MainActivity")]
    public class SettingsActivity : ZenreVikBaseActivity {
 
       public static Intent CreateIntent(Context context) {

@@ -2,7 +2,6 @@ using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using ZenreVik.Core.ViewModels;
 using ZenreVik.Droid.ViewHolders;
-using Essential.Interfaces.Collections;
 using System.Collections.ObjectModel;
 using Quaranor.Core.Droid.Adapters;
 

@@ -4,7 +4,6 @@ using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using ZenreVik.Core.ViewModels;
 using ZenreVik.Droid.ViewHolders;
-using Essential.Interfaces.Collections;
 using ReactiveUI;
 using Quaranor.Core.Droid.Adapters;
 

@@ -317,7 +317,6 @@ namespace Binding
 		private TextInputLayout __token_layout;
 		private TextInputEditText __token_input;
 		private Group __token_group;
-		private TextView __error_message;
 
 		[Preserve(Conditional = true)]
 		public activity_login(Activity client, OnLayoutItemNotFoundHandler itemNotFoundHandler = null)
@@ -352,7 +351,6 @@ namespace Binding
 		public TextInputLayout token_layout => FindView<TextInputLayout>(2131231113, ref __token_layout);
 		public TextInputEditText token_input => FindView<TextInputEditText>(2131231111, ref __token_input);
 		public Group token_group => FindView<Group>(2131231110, ref __token_group);
-		public TextView error_message => FindView<TextView>(2131231107, ref __error_message);
 	}
 
 	internal sealed class layout_volume_report_chart : LayoutBinding

@@ -1,5 +1,4 @@
 using System;
-using Android.Animation;
 using Android.OS;
 using Android.Views;
 using ZenreVik.Core;
@@ -48,7 +47,7 @@ namespace ZenreVik.Droid.Fragments
                 this.OneDateTimeOffsetStringBind(ViewModel, x => x.LastUpdated, v => v.Binding.data_last_refreshed)
                     .DisposeWith(disposables);
 
-                ViewModel.WhenAnyValue(x => x.IsViewModelBusy).Subscribe(IsLoadingViewVisible)
+                ViewModel.WhenAnyValue(x => x.IsBusy).Subscribe(IsLoadingViewVisible)
                         .DisposeWith(disposables);
 
                 this.BindList(ViewModel, x => x.Contests, Binding.recycler_view)

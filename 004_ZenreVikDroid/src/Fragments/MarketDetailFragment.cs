@@ -3,9 +3,7 @@ using System.Reactive.Linq;
 using Android.OS;
 using Android.Views;
 using AndroidX.Core.Content;
-using ZenreVik.Core.Resources;
 using ZenreVik.Core.ViewModels;
-using ZenreVik.Droid.Services;
 using ZenreVik.Droid.Utils;
 using ReactiveUI;
 using Quaranor.Core.Droid.Fragments;
@@ -93,7 +91,8 @@ namespace ZenreVik.Droid.Fragments
                                                         volume1, carryover1,
                                                         volume2, carryover2,
                                                         volume3, carryover3,
-                                                        volume4, carryover4);
+                                                        volume4, carryover4,
+                                                        0.55f, true, true);
         }
     }
 }

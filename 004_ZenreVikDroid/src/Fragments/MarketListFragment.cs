@@ -20,11 +20,8 @@ using ReactiveUI;
 using Quaranor.Core.Droid;
 using Quaranor.Core.Droid.Fragments;
 using Binding;
-using AndroidX.Core.View;
 using Android.Content.Res;
 using Android.Util;
-using ZenreVik.Core.Resources;
-using ZenreVik.Core.Validations;
 
 namespace ZenreVik.Droid.Fragments
 {
@@ -77,7 +74,7 @@ namespace ZenreVik.Droid.Fragments
                             .BindTo(ViewModel, x => x.SelectedWeek)
                             .DisposeWith(disposables);
 
-                ViewModel.WhenAnyValue(vm => vm.IsViewModelBusy)
+                ViewModel.WhenAnyValue(vm => vm.IsBusy)
                             .Subscribe(isVisible =>
                             {
                                 if (isVisible)
@@ -122,7 +119,7 @@ namespace ZenreVik.Droid.Fragments
             var gray100 = ContextCompat.GetColor(Activity, Resource.Color.gray_100);
             var white = ContextCompat.GetColor(Activity, Android.Resource.Color.White);
 
-            Binding.recycler_view.AddItemDecoration(new DividerItemDecoration(Activity, (int)Orientation.Vertical));
+            Binding.recycler_view.AddItemDecoration(new DividerItemDecoration(Activity, (int)Android.Widget.Orientation.Vertical));
             // TwoPane is read once at creation, so the adapter keeps the layout mode in force when
             // it was built.
             Binding.recycler_view.SetAdapter(new MarketListAdapter(ViewModel.ReportItems, ParentActivity.TwoPane, gray50, gray100, white));

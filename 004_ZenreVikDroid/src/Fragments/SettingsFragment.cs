@@ -99,7 +99,7 @@ namespace ZenreVik.Droid.Fragments
             Logout.Title = SharedResources.Logout;
         }
 
-        void HandleOpenEmailApp(InteractionContext<EmailMessage, System.Reactive.Unit> interaction)
+        void HandleOpenEmailApp(IInteractionContext<EmailMessage, System.Reactive.Unit> interaction)
         {
             var message = interaction.Input;
 
@@ -122,7 +122,7 @@ namespace ZenreVik.Droid.Fragments
             interaction.SetOutput(System.Reactive.Unit.Default);
         }
 
-        void HandleOpenPhoneApp(InteractionContext<string, System.Reactive.Unit> interaction)
+        void HandleOpenPhoneApp(IInteractionContext<string, System.Reactive.Unit> interaction)
         {
             var intent = new Intent(Intent.ActionDial);
             // ACTION_DIAL only prefills the dialer and needs no call permission; the input is put
@@ -134,7 +134,7 @@ namespace ZenreVik.Droid.Fragments
             interaction.SetOutput(System.Reactive.Unit.Default);
         }
 
-        void HandleOpenLicenses(InteractionContext<System.Reactive.Unit, System.Reactive.Unit> interaction)
+        void HandleOpenLicenses(IInteractionContext<System.Reactive.Unit, System.Reactive.Unit> interaction)
         {
             new OpenSourceLicensesDialogFragment().Show(ParentFragmentManager, "licenses");
             // The output is set right after Show, so the caller continues without waiting for the
@@ -142,7 +142,7 @@ namespace ZenreVik.Droid.Fragments
             interaction.SetOutput(System.Reactive.Unit.Default);
         }
 
-        void HandleOpenLink(InteractionContext<string, System.Reactive.Unit> interaction)
+        void HandleOpenLink(IInteractionContext<string, System.Reactive.Unit> interaction)
         {
             interaction.HandleOpenLinkInteraction(Activity);
         }

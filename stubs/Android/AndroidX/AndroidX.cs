@@ -308,8 +308,11 @@ namespace AndroidX.CoordinatorLayout.Widget
 
 namespace AndroidX.Preference
 {
+    /// <summary>Shows its preferences as rows, each with the id its key names ("tap logout").</summary>
     public abstract class PreferenceFragmentCompat : AndroidX.Fragment.App.Fragment
     {
+        private readonly List<Preference> _preferences = new List<Preference>();
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -317,6 +320,57 @@ namespace AndroidX.Preference
         }
 
         public abstract void OnCreatePreferences(Bundle savedInstanceState, string rootKey);
+
+        public void AddPreferencesFromResource(int preferencesResId)
+        {
+            var (assembly, xml) = ResourceTable.Xml("xml", ResourceTable.NameOf("xml", preferencesResId));
+            foreach (var element in xml.Descendants().Where(e => e.Name.LocalName == "Preference"))
+            {
+                var attrs = new AttributeSet(element, assembly);
+                _preferences.Add(new Preference { Key = attrs["android:key"], Title = ResourceTable.Text(attrs["android:title"]), Summary = ResourceTable.Text(attrs["android:summary"]) });
+            }
+        }
+
+        public Preference FindPreference(string key) => _preferences.FirstOrDefault(p => p.Key == key);
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var list = new LinearLayout(Activity);
+            foreach (var preference in _preferences)
+                list.AddView(new PreferenceView(Activity, preference) { Id = ResourceTable.IdOf("@id/" + preference.Key) });
+            return list;
+        }
+
+        private sealed class PreferenceView : TextView
+        {
+            private readonly Preference _preference;
+
+            public PreferenceView(Context context, Preference preference) : base(context)
+            {
+                _preference = preference;
+                Click += (sender, e) => _preference.PerformClick();
+            }
+
+            internal override string ScreenText => Quote(_preference.Title) + (_preference.Summary == null ? "" : " " + Quote(_preference.Summary));
+        }
+    }
+
+    public class Preference : Java.Lang.Object
+    {
+        public string Key { get; set; }
+        public string Title { get; set; }
+        public string Summary { get; set; }
+
+        public event EventHandler<PreferenceClickEventArgs> PreferenceClick;
+
+        internal void PerformClick() => PreferenceClick?.Invoke(this, new PreferenceClickEventArgs(true, this));
+
+        public class PreferenceClickEventArgs : EventArgs
+        {
+            public PreferenceClickEventArgs(bool handled, Preference preference) { Handled = handled; Preference = preference; }
+            public bool Handled { get; set; }
+            public Preference Preference { get; }
+        }
     }
 }
 
@@ -334,6 +388,13 @@ namespace AndroidX.RecyclerView.Widget
         public RecyclerView(Context context) : base(context) { _observer = new Observer(this); }
 
         public Adapter GetAdapter() => _adapter;
+
+        /// <summary>Rows are shown one under another whatever the layout manager.</summary>
+        public void SetLayoutManager(LayoutManager layout) { }
+        public void AddItemDecoration(ItemDecoration decor) { }
+
+        public abstract class LayoutManager : Java.Lang.Object { }
+        public abstract class ItemDecoration : Java.Lang.Object { }
 
         public void SetAdapter(Adapter adapter)
         {
@@ -425,6 +486,21 @@ namespace AndroidX.RecyclerView.Widget
             public override void OnItemRangeInserted(int positionStart, int itemCount) => _view.Changed();
             public override void OnItemRangeRemoved(int positionStart, int itemCount) => _view.Changed();
         }
+    }
+}
+
+namespace AndroidX.RecyclerView.Widget
+{
+    public class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Vertical = 1;
+        public LinearLayoutManager(Context context) { }
+        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { }
+    }
+
+    public class DividerItemDecoration : RecyclerView.ItemDecoration
+    {
+        public DividerItemDecoration(Context context, int orientation) { }
     }
 }
 

@@ -120,6 +120,38 @@ namespace ReactiveUI.AndroidX
     }
 }
 
+namespace ReactiveUI.AndroidX
+{
+    /// <summary>A row of a RecyclerView that is the view for its view model; setting ViewModel raises a change.</summary>
+    public class ReactiveRecyclerViewViewHolder<TViewModel> : global::AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder, ILayoutViewHost, IViewFor<TViewModel>, IReactiveObject
+        where TViewModel : class
+    {
+        private TViewModel _viewModel;
+
+        protected ReactiveRecyclerViewViewHolder(View view) : base(view) { }
+
+        public event PropertyChangingEventHandler PropertyChanging;
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public View View => ItemView;
+
+        public TViewModel ViewModel
+        {
+            get => _viewModel;
+            set => this.RaiseAndSetIfChanged(ref _viewModel, value);
+        }
+
+        object IViewFor.ViewModel
+        {
+            get => ViewModel;
+            set => ViewModel = (TViewModel)value;
+        }
+
+        void IReactiveObject.RaisePropertyChanging(PropertyChangingEventArgs args) => PropertyChanging?.Invoke(this, args);
+        void IReactiveObject.RaisePropertyChanged(PropertyChangedEventArgs args) => PropertyChanged?.Invoke(this, args);
+    }
+}
+
 namespace ReactiveUI
 {
     /// <summary>A view that hosts a layout for a view model (set as the layout's view host).</summary>

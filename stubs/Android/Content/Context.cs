@@ -37,6 +37,9 @@ namespace Android.Content
 
         public Resources Resources => Resources.Device;
 
+        /// <summary>The console draws nothing, so every drawable is a blank placeholder.</summary>
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => new Android.Graphics.Drawables.Drawable();
+
         public AssetManager Assets => AssetManager.Device;
 
         public ContentResolver ContentResolver { get; } = new ContentResolver();

@@ -178,10 +178,18 @@ namespace Android.Host
             }
         }
 
-        /// <summary>As the phone starts an app: registers each assembly's Java type map, creates the [Application] class
-        /// and calls OnCreate, then opens the MainLauncher activity.</summary>
+        /// <summary>As the phone starts an app: takes its version from its manifest, registers each assembly's Java type
+        /// map, creates the [Application] class and calls OnCreate, then opens the MainLauncher activity.</summary>
         public void Launch(Assembly app)
         {
+            using (var manifest = app.GetManifestResourceStream("Properties/AndroidManifest.xml"))
+                if (manifest != null)
+                {
+                    var root = System.Xml.Linq.XDocument.Load(manifest).Root;
+                    System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+                    Xamarin.Essentials.AppInfo.VersionString = (string)root.Attribute(android + "versionName") ?? Xamarin.Essentials.AppInfo.VersionString;
+                    Xamarin.Essentials.AppInfo.BuildString = (string)root.Attribute(android + "versionCode") ?? Xamarin.Essentials.AppInfo.BuildString;
+                }
             RegisterTypes(app);
             var types = app.GetTypes();
             var applicationType = types.FirstOrDefault(t => t.GetCustomAttribute<ApplicationAttribute>() != null);
@@ -336,7 +344,7 @@ namespace Android.Host
             var text = view.ScreenText;
             if (name != null || text != null)
             {
-                s.Append(' ', depth++ * 2).Append(name == null ? "" : name + " ").Append(view.GetType().Name).AppendLine(text == null ? "" : " " + text);
+                s.Append(' ', depth++ * 2).Append(name == null ? "" : name + " ").Append(view.GetType().Name).Append(text == null ? "" : " " + text).AppendLine(view.Enabled ? "" : " (disabled)");
             }
             foreach (var (label, child) in view.ScreenChildren)
             {

@@ -16,7 +16,8 @@ namespace Android.Views
 {
     public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
 
-    public class View : Java.Lang.Object, Drawable.ICallback
+    /// <summary>A view raises PropertyChanged for the state the user changes (text, checked), so bindings see it.</summary>
+    public class View : Java.Lang.Object, Drawable.ICallback, System.ComponentModel.INotifyPropertyChanged
     {
         internal ViewGroup ParentGroup;
         internal ViewPropertyAnimator Running;
@@ -35,6 +36,7 @@ namespace Android.Views
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
         public bool Selected { get; set; }
+        public bool Enabled { get; set; } = true;
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
         public IBinder WindowToken => null;
@@ -56,6 +58,10 @@ namespace Android.Views
         public View RootView => ParentGroup == null ? this : ParentGroup.RootView;
 
         public event EventHandler Click;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        internal void RaisePropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
 
         public bool PerformClick()
         {
@@ -105,7 +111,7 @@ namespace Android.Views
         internal virtual IEnumerable<(string Label, View View)> ScreenChildren => Enumerable.Empty<(string, View)>();
 
         /// <summary>Runs a device command on this view ("tap", "type", "select", "row", ...); false when it has no such use.</summary>
-        internal virtual bool Command(string verb, string argument) => verb == "tap" && PerformClick();
+        internal virtual bool Command(string verb, string argument) => verb == "tap" && Enabled && PerformClick();
     }
 
     public class ViewGroup : View

@@ -19,9 +19,17 @@ namespace Android.Widget
     {
         public TextView(Context context) : base(context) { }
 
-        public string Text { get; set; } = "";
+        private string _text = "";
+
+        public string Text
+        {
+            get => _text;
+            set { _text = value; RaisePropertyChanged(nameof(Text)); }
+        }
 
         public event EventHandler<EditorActionEventArgs> EditorAction;
+
+        public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) { }
 
         internal override void ReadAttributes(AttributeSet attrs)
         {
@@ -212,5 +220,41 @@ namespace Android.Webkit
         /// <summary>The page's text without its markup.</summary>
         internal override string ScreenText => Data == null ? null : Android.Widget.TextView.Quote(
             Regex.Replace(Regex.Replace(Regex.Replace(Data, "<(script|style|head)[^>]*>.*?</\\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase), "<[^>]+>", " "), "\\s+", " ").Trim());
+    }
+}
+
+namespace Android.Widget
+{
+    public class CompoundButton : Button
+    {
+        public CompoundButton(Context context) : base(context) { }
+
+        private bool _checked;
+
+        public bool Checked
+        {
+            get => _checked;
+            set { _checked = value; RaisePropertyChanged(nameof(Checked)); }
+        }
+
+        internal override string ScreenText => (Checked ? "[x] " : "[ ] ") + base.ScreenText;
+
+        internal override bool Command(string verb, string argument)
+        {
+            if (verb != "tap" || !Enabled) return base.Command(verb, argument);
+            Checked = !Checked;
+            PerformClick();
+            return true;
+        }
+    }
+
+    public class CheckBox : CompoundButton
+    {
+        public CheckBox(Context context) : base(context) { }
+    }
+
+    public class ImageButton : ImageView
+    {
+        public ImageButton(Context context) : base(context) { }
     }
 }
