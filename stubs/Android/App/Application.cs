@@ -139,7 +139,10 @@ namespace Android.App
             return true;
         }
 
-        public void SetTheme(int resid) { }
+        /// <summary>The theme the activity switched to, shown on its screen.</summary>
+        internal int ThemeId;
+
+        public void SetTheme(int resid) => ThemeId = resid;
 
         /// <summary>The console draws no animations.</summary>
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }

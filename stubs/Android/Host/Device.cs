@@ -313,7 +313,7 @@ namespace Android.Host
             if (top == null) s.AppendLine("(no activity)");
             else
             {
-                s.AppendLine("activity " + top.GetType().Name);
+                s.AppendLine("activity " + top.GetType().Name + (top.ThemeId == 0 ? "" : " theme " + ResourceTable.NameOf("style", top.ThemeId)));
                 Render(top.Window.DecorView, s, 1);
                 foreach (var item in top.OptionsMenu?.Items.Where(i => i.IsVisible) ?? Enumerable.Empty<MenuItem>())
                     s.AppendLine($"  menu {NameOf(item.ItemId)} {TextView.Quote(item.Title)}");
