@@ -41,11 +41,16 @@ namespace ZenreVik.Tests
             return server;
         }
 
-        /// <summary>Waits for something the app does in the background.</summary>
+        /// <summary>Waits for something the app does in the background (a list it changes meanwhile counts as not yet).</summary>
         public static async Task Until(Func<bool> condition, int seconds = 10)
         {
             var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
+            bool Met()
+            {
+                try { return condition(); }
+                catch (InvalidOperationException) { return false; }
+            }
+            while (!Met())
             {
                 if (DateTime.UtcNow > deadline)
                     throw new TimeoutException("The condition was not met in time.");

@@ -29,9 +29,26 @@ namespace Android.OS
     {
         private static readonly Stopwatch Clock = Stopwatch.StartNew();
         private static readonly TimeSpan Horizon = TimeSpan.FromSeconds(1);
+        private static readonly TimeSpan Poll = TimeSpan.FromMilliseconds(10);
         private readonly object _gate = new object();
         private readonly List<Work> _queue = new List<Work>();
         private long _sequence;
+
+        /// <summary>Network requests the app has in flight: their answers are still to come, so the looper is not idle.</summary>
+        private static int _requests;
+
+        static Looper()
+        {
+            System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(System.Reactive.Observer.Create<System.Diagnostics.DiagnosticListener>(listener =>
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                    listener.Subscribe(System.Reactive.Observer.Create<KeyValuePair<string, object>>(e =>
+                    {
+                        if (e.Key == "System.Net.Http.HttpRequestOut.Start") Interlocked.Increment(ref _requests);
+                        else if (e.Key == "System.Net.Http.HttpRequestOut.Stop") Interlocked.Decrement(ref _requests);
+                    }));
+            }));
+        }
 
         internal Looper() { }
 
@@ -48,8 +65,8 @@ namespace Android.OS
             return work;
         }
 
-        /// <summary>Runs posted work until none is due, none falls due within a second and nothing new has been
-        /// posted for the settle time (so quick answers from background work are in).</summary>
+        /// <summary>Runs posted work until none is due, none falls due within a second, no network request is in
+        /// flight and nothing new has been posted for the settle time (so quick answers from background work are in).</summary>
         internal void RunUntilIdle(TimeSpan settle)
         {
             var quietSince = Clock.Elapsed;
@@ -65,8 +82,9 @@ namespace Android.OS
                     if (next == null)
                     {
                         var soonest = _queue.Count == 0 ? TimeSpan.MaxValue : _queue.Min(w => w.Due);
-                        if (soonest - now > Horizon && now - quietSince >= settle || now > deadline) return;
-                        Monitor.Wait(_gate, soonest - now <= Horizon ? soonest - now : settle - (now - quietSince));
+                        if (soonest - now > Horizon && now - quietSince >= settle && Volatile.Read(ref _requests) <= 0 || now > deadline) return;
+                        var quietFor = settle - (now - quietSince);
+                        Monitor.Wait(_gate, soonest - now <= Horizon ? soonest - now : quietFor > Poll ? quietFor : Poll);
                         continue;
                     }
                     _queue.Remove(next);
