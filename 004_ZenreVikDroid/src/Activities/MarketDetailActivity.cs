@@ -33,13 +33,13 @@ namespace ZenreVik.Droid.Activities
         public CoordinatorLayout? CoordinatorLayout { get; set; }
 
         /// <summary>
-        /// weeksBack travels as a string and is parsed back with DateTime.Parse in OnCreate, so
-        /// both ends must agree on the format.
+        /// weeksBack travels as a round-trip string, parsed back with its kind in OnCreate, so the
+        /// week is not shifted by the time zone.
         /// </summary>
         public static Intent CreateIntent(Context context, DateTime weeksBack, long businessCenterIndex)
         {
             var intent = new Intent(context, typeof(MarketDetailActivity));
-            intent.PutExtra(ExtraWeeksBack, weeksBack.ToString());
+            intent.PutExtra(ExtraWeeksBack, weeksBack.ToString("o"));
             intent.PutExtra(ExtraBusinessCenterIndex, businessCenterIndex);
             return intent;
         }
@@ -87,7 +87,7 @@ namespace ZenreVik.Droid.Activities
                 // The report is loaded each time the command reference changes while the activity
                 // is active.
                 this.WhenAnyValue(x => x.ViewModel.LoadVolumeReport)
-                    .SelectMany(x => x.Execute(DateTime.Parse(Intent.GetStringExtra(ExtraWeeksBack))))
+                    .SelectMany(x => x.Execute(DateTime.Parse(Intent.GetStringExtra(ExtraWeeksBack), null, System.Globalization.DateTimeStyles.RoundtripKind)))
                     .Subscribe()
                     .DisposeWith(disposables);
 

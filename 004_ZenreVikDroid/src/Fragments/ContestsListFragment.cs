@@ -41,8 +41,9 @@ namespace ZenreVik.Droid.Fragments
             });
             this.WhenActivated(disposables =>
             {
-                // Pull-to-refresh fires RefreshData; this binding is not added to the disposables.
-                this.BindCommand(ViewModel, x => x.RefreshData, v => v.Binding.swipe_refresh_layout, nameof(Binding.swipe_refresh_layout.Refresh));
+                // Pull-to-refresh fires RefreshData.
+                this.BindCommand(ViewModel, x => x.RefreshData, v => v.Binding.swipe_refresh_layout, nameof(Binding.swipe_refresh_layout.Refresh))
+                    .DisposeWith(disposables);
 
                 this.OneDateTimeOffsetStringBind(ViewModel, x => x.LastUpdated, v => v.Binding.data_last_refreshed)
                     .DisposeWith(disposables);

@@ -44,7 +44,8 @@ namespace ZenreVik.Droid.Fragments
 
             this.WhenActivated(disposables =>
             {
-                this.BindCommand(ViewModel, x => x.RefreshData, v => v.Binding.swipe_refresh_layout, nameof(Binding.swipe_refresh_layout.Refresh));
+                this.BindCommand(ViewModel, x => x.RefreshData, v => v.Binding.swipe_refresh_layout, nameof(Binding.swipe_refresh_layout.Refresh))
+                    .DisposeWith(disposables);
 
                 this.OneDateTimeOffsetStringBind(ViewModel, x => x.LastUpdated, v => v.Binding.data_last_refreshed)
                     .DisposeWith(disposables);

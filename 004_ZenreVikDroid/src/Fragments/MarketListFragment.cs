@@ -52,10 +52,24 @@ namespace ZenreVik.Droid.Fragments
                 this.OneDateTimeOffsetStringBind(ViewModel, x => x.LastUpdated, v => v.Binding.data_last_refreshed)
                     .DisposeWith(disposables);
 
-                // Refresh drives the spinner indicator here; this binding is not added to the
-                // disposables.
-                ViewModel.Refresh.BindTo(Binding.swipe_refresh_layout, x => x.Refreshing);
-                this.BindCommand(ViewModel, x => x.RefreshData, v => v.Binding.swipe_refresh_layout, nameof(Binding.swipe_refresh_layout.Refresh));
+                // Refresh drives the spinner indicator here.
+                ViewModel.Refresh.BindTo(Binding.swipe_refresh_layout, x => x.Refreshing)
+                    .DisposeWith(disposables);
+                this.BindCommand(ViewModel, x => x.RefreshData, v => v.Binding.swipe_refresh_layout, nameof(Binding.swipe_refresh_layout.Refresh))
+                    .DisposeWith(disposables);
+
+                // A row shows its other layout only once rebound, so a row that expands or
+                // collapses rebinds the list.
+                ViewModel.ReportItems.ToObservableChangeSet()
+                    .WhenPropertyChanged(x => x.IsExpanded, false)
+                    .Subscribe(_ => Binding.recycler_view.GetAdapter().NotifyDataSetChanged())
+                    .DisposeWith(disposables);
+
+                // A selected row (its chart tapped, or its row in two-pane) opens its detail.
+                ViewModel.WhenAnyValue(x => x.SelectedVolumeReportCellViewModel)
+                    .Where(x => x != null)
+                    .Subscribe(OnRowSelected)
+                    .DisposeWith(disposables);
 
                 // Mirrors AllCommissionWeeks on the main thread; the bound commissionWeeks list is
                 // not read in this file.
@@ -127,8 +141,8 @@ namespace ZenreVik.Droid.Fragments
             // Both the dropdown and closed spinner views are bare TextViews showing the week
             // label.
             _commissionWeekAdapter = new CommissionWeekAdapter(ViewModel.CommissionWeeks,
-                        (vm, parent) => (TextView)LayoutInflater.From(parent.Context).Inflate(Resource.Layout.spinner_dropdown_item_dark, null),
                         (vm, parent) => (TextView)LayoutInflater.From(parent.Context).Inflate(Resource.Layout.spinner_item_dark, null),
+                        (vm, parent) => (TextView)LayoutInflater.From(parent.Context).Inflate(Resource.Layout.spinner_dropdown_item_dark, null),
                         (vm, itemView) => ((TextView)itemView).Text = vm.Label,
                         (vm, itemView) => ((TextView)itemView).Text = vm.Label);
 

@@ -144,11 +144,14 @@ namespace AndroidX.Fragment.App
             fragment.Tag = tag;
             _added.Add(fragment);
             fragment.MoveTo(Parent?.State ?? _host.FragmentState);
+            // A fragment with an options menu that comes or goes makes the host redo its menu.
+            if (fragment.HasOptionsMenu) Host?.InvalidateOptionsMenu();
         }
 
         internal void Remove(Fragment fragment)
         {
             if (!_added.Remove(fragment)) return;
+            if (fragment.HasOptionsMenu) Host?.InvalidateOptionsMenu();
             fragment.MoveTo(0);
             fragment.Manager = null;
         }
