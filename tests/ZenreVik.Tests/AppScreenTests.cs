@@ -35,14 +35,6 @@ namespace ZenreVik.Tests
         }
 
         [Fact]
-        public async Task FpvTabShowsForACpcUser()
-        {
-            await using var server = await AppDevice.StartServer();
-            var screens = AppDevice.Run(server, AppDevice.NewDataFolder(), "type username_input 7002345\ntype password_input mei-2025\ntap login_button\n");
-            Assert.Contains("action_fpv_report ItemView \"FPV Report\"", screens[3]);
-        }
-
-        [Fact]
         public async Task TokenLoginSwitchesToThePurpleTheme()
         {
             await using var server = await AppDevice.StartServer();

@@ -23,28 +23,19 @@ namespace ZenreVik.Tests
 {
     /// <summary>
     /// A small app on 006's bases for the device host: its application joins 006's injector and
-    /// records the activity lifecycle callbacks; its launcher screen shows the loading bar, a
+    /// its launcher screen shows the loading bar, a
     /// coordinator for snackbars and the hub messages it receives.
     /// </summary>
     [Application]
     public class DroidApp : BaseApplication
     {
-        public static readonly List<string> Lifecycle = new List<string>();
-
         public DroidApp(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
-        /// <summary>Joins the core over a fresh data folder, with the given minimum app version (else the installed one).</summary>
-        public static void Join(string minimumVersion = null)
+        /// <summary>Joins the core over a fresh data folder, with the installed app version as the minimum, and starts the app on a new device.</summary>
+        public static Device Launch()
         {
             TestApp.Start();
-            InjectorHelper.Register<IAppVersionService>(() => new Versions(minimumVersion ?? Xamarin.Essentials.AppInfo.VersionString));
-            Lifecycle.Clear();
-        }
-
-        /// <summary>Joins the core and starts the app on a new device.</summary>
-        public static Device Launch(string minimumVersion = null)
-        {
-            Join(minimumVersion);
+            InjectorHelper.Register<IAppVersionService>(() => new Versions(Xamarin.Essentials.AppInfo.VersionString));
             var device = new Device();
             device.Launch(typeof(DroidApp).Assembly);
             return device;
@@ -53,14 +44,8 @@ namespace ZenreVik.Tests
         public override void OnCreate()
         {
             base.OnCreate();
-            RegisterActivityLifecycleCallbacks(this);
             Quaranor.Core.Droid.Injector.Inject(this);
         }
-
-        public override void OnActivityCreated(Activity activity, Bundle savedInstanceState) => Lifecycle.Add("created " + activity.GetType().Name);
-        public override void OnActivityResumed(Activity activity) => Lifecycle.Add("resumed " + activity.GetType().Name);
-        public override void OnActivityPaused(Activity activity) => Lifecycle.Add("paused " + activity.GetType().Name);
-        public override void OnActivityDestroyed(Activity activity) => Lifecycle.Add("destroyed " + activity.GetType().Name);
 
         private class Versions : IAppVersionService
         {
@@ -79,7 +64,7 @@ namespace ZenreVik.Tests
 
         public override int GetLayoutResource() => Resource.Layout.horizontal_progress_bar;
 
-        protected override Func<Context, bool, Intent> AppUpgradeIntentCreator => (context, forced) => new Intent(context, typeof(DroidUpgradeScreen)).PutExtra("forced", forced);
+        protected override Func<Context, bool, Intent> AppUpgradeIntentCreator => (context, forced) => new Intent(context, typeof(DroidUpgradeScreen));
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

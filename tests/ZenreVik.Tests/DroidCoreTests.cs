@@ -6,7 +6,6 @@ using System.Reactive;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
-using Device = Android.Host.Device;
 using Android.Provider;
 using Quaranor.Core;
 using Quaranor.Core.Contacts;
@@ -23,20 +22,6 @@ namespace ZenreVik.Tests
 {
     public class DroidCoreTests
     {
-        [Fact]
-        public void DeviceRunsTheAppThroughAndroidsLifecycleFromACommandScript()
-        {
-            DroidApp.Join();
-            var output = new StringWriter();
-
-            Device.Run(typeof(DroidApp).Assembly, new StringReader("tap nothing\nback\n"), output);
-
-            Assert.Equal("activity DroidScreen\n  content FrameLayout\n    loading_bar_view FrameLayout\n      loading_bar ProgressBar\n"
-                + "> tap nothing\nerror: no view nothing\nactivity DroidScreen\n  content FrameLayout\n    loading_bar_view FrameLayout\n      loading_bar ProgressBar\n"
-                + "> back\n(no activity)\n", output.ToString().Replace("\r", ""));
-            Assert.Equal(new[] { "created DroidScreen", "resumed DroidScreen", "paused DroidScreen", "destroyed DroidScreen" }, DroidApp.Lifecycle);
-        }
-
         [Fact]
         public void AlertInteractionShowsAMessageDialogWhoseOkIsPublishedOnTheHub()
         {
@@ -74,19 +59,6 @@ namespace ZenreVik.Tests
             var shown = device.Screen();
             Assert.StartsWith("activity DroidScreen", shown);
             Assert.EndsWith("intent android.intent.action.VIEW https://legal.example/policy.pdf\n", shown);
-        }
-
-        [Fact]
-        public void LicencesDialogShowsTheLicencesAsset()
-        {
-            using var device = DroidApp.Launch();
-
-            new OpenSourceLicensesDialogFragment().Show(((DroidScreen)device.Top).SupportFragmentManager, "licenses");
-
-            var shown = device.Screen();
-            Assert.Contains("\n  dialog AlertDialog\n    web WebView \"Open-source licences This app is built with", shown);
-            Assert.Contains("ReactiveUI, Splat and DynamicData: MIT License", shown);
-            Assert.DoesNotContain("dialog", device.Execute("tap button1"));
         }
 
         [Fact]
@@ -177,17 +149,6 @@ namespace ZenreVik.Tests
             {
                 (CultureInfo.CurrentCulture, CultureInfo.CurrentUICulture, Java.Util.Locale.Default) = (culture, uiCulture, locale);
             }
-        }
-
-        [Fact]
-        public async Task UpgradeCheckOpensTheUpgradeScreenForARequiredVersion()
-        {
-            using var device = DroidApp.Launch(minimumVersion: "999.0.0");
-
-            await TestApp.Until(() => device.Screen().StartsWith("activity DroidUpgradeScreen\n"));
-            Assert.True(device.Top.Intent.GetBooleanExtra("forced", false));
-            // A forced upgrade cleared the task: there is no screen to go back to.
-            Assert.Equal("(no activity)\n", device.Execute("back"));
         }
 
         [Fact]

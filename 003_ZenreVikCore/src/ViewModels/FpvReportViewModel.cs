@@ -4,11 +4,9 @@ using DynamicData.Binding;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
-using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Quaranor.Core;
@@ -129,11 +127,7 @@ namespace ZenreVik.Core.ViewModels
                     CspAmountString = report.Summary.TryGetValue(SummaryKeyCspAmount, out var amount) ? Convert.ToString(amount) : "";
                     LastUpdated = DateTimeOffset.Now;
                 })
-                // A row that can't be read fails that report alone, as a load error.
-                .SelectMany(report => Observable.Start(() => report.Document.Select(row => new FpvReportCellViewModel(report, row, ShopUrl, browser)).ToList(), ImmediateScheduler.Instance)
-                    .Catch((Exception e) => app.HandleException(e)
-                        .SelectMany(d => ShowErrorMessage.Handle(Properties.AppResources.ErrorMessageLoadingReportFailed))
-                        .Select(d => new List<FpvReportCellViewModel>())))
+                .Select(report => report.Document.Select(row => new FpvReportCellViewModel(report, row, ShopUrl, browser)))
                 .Do(items =>
                 {
                     // Clearing and refilling inside one Edit sends a single changeset, so the UI

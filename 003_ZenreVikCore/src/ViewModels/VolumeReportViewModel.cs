@@ -8,7 +8,6 @@ using DynamicData.Binding;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System.Reactive;
-using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Collections.ObjectModel;
 using System.Reactive.Disposables;
@@ -99,14 +98,10 @@ namespace ZenreVik.Core.ViewModels
 				.SelectMany(d => ShowErrorMessage.Handle(Properties.AppResources.ErrorMessageLoadingVolumeReportFailed))
 				.Subscribe();
 
-			// Each report row becomes one cell view model that also holds the whole report. A row
-			// that can't be read fails that report alone, as a load error.
+			// Each report row becomes one cell view model that also holds the whole report.
 			LoadVolumeReport.Merge(RefreshData)
 				.Do(_ => LastUpdated = DateTimeOffset.Now)
-				.SelectMany(report => Observable.Start(() => report.Document.Select(row => new VolumeReportCellViewModel(report, row)).ToList(), ImmediateScheduler.Instance)
-					.Catch((Exception e) => ralvoviaApp.HandleException(e)
-						.SelectMany(d => ShowErrorMessage.Handle(Properties.AppResources.ErrorMessageLoadingVolumeReportFailed))
-						.Select(d => new List<VolumeReportCellViewModel>())))
+				.Select(report => report.Document.Select(row => new VolumeReportCellViewModel(report, row)))
 				.Subscribe(items =>
 				{
 					_reportItemsCache.Edit(list =>
