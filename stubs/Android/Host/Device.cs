@@ -362,7 +362,7 @@ namespace Android.Host
             var text = view.ScreenText;
             if (name != null || text != null)
             {
-                s.Append(' ', depth++ * 2).Append(name == null ? "" : name + " ").Append(view.GetType().Name).Append(text == null ? "" : " " + text).AppendLine(view.Enabled ? "" : " (disabled)");
+                s.Append(' ', depth++ * 2).Append(name == null ? "" : name + " ").Append(view.GetType().Name).Append(text == null ? "" : " " + text).Append(view.Selected ? " (selected)" : "").AppendLine(view.Enabled ? "" : " (disabled)");
             }
             foreach (var (label, child) in view.ScreenChildren)
             {
