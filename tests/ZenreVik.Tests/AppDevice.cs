@@ -36,14 +36,16 @@ namespace ZenreVik.Tests
 
         /// <summary>
         /// Starts the app with the device's data in the given folder, runs the commands (one per
-        /// line) and returns the screens: the first is the start, then one per command.
+        /// line) and returns the screens: the first is the start, then one per command. The device
+        /// is a phone unless a smallest width in dp is given.
         /// </summary>
-        public static string[] Run(WebApplication server, string dataFolder, string script)
+        public static string[] Run(WebApplication server, string dataFolder, string script, string smallestWidthDp = null)
         {
             Directory.CreateDirectory(dataFolder);
             Environment.SetEnvironmentVariable("ZENREVIK_DATA_DIR", dataFolder);
             Environment.SetEnvironmentVariable(Config.BaseUrlSetting, server.GetHttpAddress());
             Environment.SetEnvironmentVariable("QUARANOR_NTP_HOST", "127.0.0.1:" + server.GetNtpPort());
+            Environment.SetEnvironmentVariable("ZENREVIK_SMALLEST_WIDTH_DP", smallestWidthDp);
             System.Reflection.Assembly.Load("JavaInterop");
 
             var output = new StringWriter();
