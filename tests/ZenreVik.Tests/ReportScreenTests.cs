@@ -59,14 +59,12 @@ namespace ZenreVik.Tests
             var screens = AppDevice.Run(server, AppDevice.NewDataFolder(), Wei +
                 "tap recycler_view[1]/expand_row\ntap recycler_view[2]/expand_row\ntap action_contests_list\n", smallestWidthDp: "720");
 
-            // The FPV entry shows once the report has loaded, which may be after the first screen.
-            Assert.Matches(@"side_menu LinearLayout\s+action_volume_report TextView ""Volume Report""\s+action_contests_list TextView ""Contests""\s+(action_fpv_report TextView ""FPV Report""\s+)?action_abcc_report TextView ""Certificates""", screens[3]);
+            Assert.Matches(@"side_menu LinearLayout\s+action_volume_report TextView ""Volume Report""\s+action_contests_list TextView ""Contests""\s+action_fpv_report TextView ""FPV Report""\s+action_abcc_report TextView ""Certificates""", screens[3]);
             Assert.DoesNotContain("bottom_navigation", screens[3]);
             Assert.StartsWith("activity MainActivity", screens[4]);
             Assert.Matches(@"(?s)\[1\]\s+expand_row ConstraintLayout \(selected\)\s+market TextView ""Market 1 Total"".*chart_fragment_container FrameLayout\s+bar_chart RalvoviaBarChart \[300\+1200\]", screens[4]);
             Assert.Matches(@"(?s)\[1\]\s+expand_row ConstraintLayout\s.*\[2\]\s+expand_row ConstraintLayout \(selected\).*chart_fragment_container FrameLayout\s+bar_chart RalvoviaBarChart \[0\+640\]", screens[5]);
             Assert.Contains("toolbar Toolbar \"Contests\"", screens[6]);
-            Assert.Contains("action_fpv_report TextView \"FPV Report\"", screens[6]);
         }
 
         [Fact]

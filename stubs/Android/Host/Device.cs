@@ -66,7 +66,8 @@ namespace Android.OS
         }
 
         /// <summary>Runs posted work until none is due, none falls due within a second, no network request is in
-        /// flight and nothing new has been posted for the settle time (so quick answers from background work are in).</summary>
+        /// flight and nothing new has been posted, nor any background work left waiting for a pool thread, for the
+        /// settle time (so quick answers from background work are in, however busy the machine).</summary>
         internal void RunUntilIdle(TimeSpan settle)
         {
             var quietSince = Clock.Elapsed;
@@ -77,6 +78,7 @@ namespace Android.OS
                 lock (_gate)
                 {
                     var now = Clock.Elapsed;
+                    if (ThreadPool.PendingWorkItemCount > 0) quietSince = now;
                     _queue.RemoveAll(w => w.Cancelled);
                     next = _queue.Where(w => w.Due <= now).OrderBy(w => w.Due).ThenBy(w => w.Sequence).FirstOrDefault();
                     if (next == null)
