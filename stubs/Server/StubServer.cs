@@ -354,8 +354,8 @@ namespace Quaranor.StubServer
                 try
                 {
                     after = ParseQueryTime(q["startDateAfter"].FirstOrDefault());
-                    // The client sends the end bound as endDateAfter (its ToString says endDateBefore); either is an upper bound.
-                    before = ParseQueryTime(q["endDateAfter"].FirstOrDefault() ?? q["endDateBefore"].FirstOrDefault());
+                    // The client sends the end bound as endDateAfter; it is an upper bound.
+                    before = ParseQueryTime(q["endDateAfter"].FirstOrDefault());
                 }
                 catch (FormatException e)
                 {

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
 using System.Reactive.Linq;
 using Akavache;
 using Newtonsoft.Json;
 using Quaranor.Core;
+using Quaranor.Core.Api.Notifications;
 using Quaranor.Core.Cache;
 using Quaranor.Core.Http;
 using Quaranor.Core.Identity;
@@ -12,6 +14,7 @@ using Quaranor.Core.Models;
 using Quaranor.Core.Models.Reports;
 using Quaranor.Core.Services;
 using Xunit;
+using IHttpClientFactory = Quaranor.Core.Http.IHttpClientFactory;
 
 namespace ZenreVik.Tests
 {
@@ -40,6 +43,8 @@ namespace ZenreVik.Tests
             var user = ReadUser();
             var first = new SessionManager();
             await first.SaveSession(new Session("mei", "pw", "token-1", user));
+            first.SetFeedbackBannerTime(1234);
+            Assert.Equal(1234, first.FeedbackBannerViewTime);
 
             var second = new SessionManager();
             Assert.True(second.DoesSessionExist());
@@ -83,6 +88,37 @@ namespace ZenreVik.Tests
             var url2 = new ShortUrl { Success = true, Message = new Message { Id = "x1", Url = "http://a/b" } };
             Assert.Equal(url1, url2);
             Assert.Equal(url1.GetHashCode(), url2.GetHashCode());
+
+            NotificationUpdateInput Read(long id) => new NotificationUpdateInput { Locale = "en_US", Body = new List<NotificationUpdateBody> { new NotificationUpdateBody { Id = id, Read = true } } };
+            Assert.Equal(Read(7), Read(7));
+            Assert.Equal(Read(7).GetHashCode(), Read(7).GetHashCode());
+        }
+
+        [Fact]
+        public void UserPayloadNullsReadAsNoValue()
+        {
+            Assert.Null(JsonConvert.DeserializeObject<User>("null", new UserJsonConverter()));
+            Assert.Null(JsonConvert.DeserializeObject<User>(@"{""id"":""3001"",""titleDate"":null}", new UserJsonConverter()).TitleDate);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task UnauthenticatedRequestsCarryTheApiHeaders()
+        {
+            TestApp.Start();
+            var config = new Config(ConfigDomain.Ralvovia, null, null) { DeviceID = "device-1" };
+            var answer = new Answer();
+            await new HttpClient(new ApiHttpClientHandler(null, config, false, answer)).GetAsync("http://127.0.0.1/version");
+            Assert.Equal("device-1", Assert.Single(answer.Request.Headers.GetValues("DeviceID")));
+        }
+
+        private class Answer : HttpMessageHandler
+        {
+            public HttpRequestMessage Request;
+            protected override System.Threading.Tasks.Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, System.Threading.CancellationToken cancellationToken)
+            {
+                Request = request;
+                return System.Threading.Tasks.Task.FromResult(new HttpResponseMessage(System.Net.HttpStatusCode.OK));
+            }
         }
 
         private const int ExpectedPostParamsHash = -1640923693;

@@ -7,9 +7,12 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Provider;
+using Android.Views;
+using AndroidX.RecyclerView.Widget;
 using Quaranor.Core;
 using Quaranor.Core.Contacts;
 using Quaranor.Core.Droid;
+using Quaranor.Core.Droid.Adapters;
 using Quaranor.Core.Droid.Fragments;
 using Quaranor.Core.Models.Contacts;
 using Quaranor.Localization;
@@ -174,6 +177,54 @@ namespace ZenreVik.Tests
             Assert.DoesNotContain("loading_bar_view", device.Screen());
             screen.IsLoadingViewVisible = true;
             Assert.Contains("loading_bar_view", device.Screen());
+
+            // Shown again while the fade runs: the fade stops and the bar stays; a later hide still fades it.
+            screen.IsLoadingViewVisible = false;
+            screen.IsLoadingViewVisible = true;
+            Assert.Contains("loading_bar_view", device.Screen());
+            screen.IsLoadingViewVisible = false;
+            Assert.DoesNotContain("loading_bar_view", device.Screen());
+
+            var fragment = new LoadingFragment();
+            var bar = fragment.Inflate(screen.LayoutInflater);
+            fragment.ShowOrHideLoadingView(false);
+            fragment.ShowOrHideLoadingView(true);
+            device.Screen();
+            Assert.Equal((ViewStates.Visible, 1f), (bar.Visibility, bar.Alpha));
+        }
+
+        private class LoadingFragment : BaseSupportFragment
+        {
+            public View Inflate(LayoutInflater inflater) => Inflate(inflater, Quaranor.Core.Droid.Resource.Layout.horizontal_progress_bar, null);
+        }
+
+        [Fact]
+        public void SectionedListMapsItsRowsChangesPastTheHeaders()
+        {
+            using var device = DroidApp.Launch();
+            var rows = new Rows();
+            var list = new SimpleSectionedRecyclerViewAdapter(device.Top, 0, 0, rows) { Sections = new[] { new SimpleSectionedRecyclerViewAdapter.Section() } };
+            var notices = new Notices();
+            list.RegisterAdapterDataObserver(notices);
+
+            rows.NotifyItemRangeChanged(0, 2);
+            rows.NotifyItemRangeInserted(1, 1);
+            Assert.Equal(new[] { "changed 1+2", "all" }, notices.Seen);
+        }
+
+        private class Rows : RecyclerView.Adapter
+        {
+            public override int ItemCount => 3;
+            public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType) => null;
+            public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position) { }
+        }
+
+        private class Notices : RecyclerView.AdapterDataObserver
+        {
+            public readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
+            public override void OnChanged() => Seen.Add("all");
+            public override void OnItemRangeChanged(int positionStart, int itemCount) => Seen.Add($"changed {positionStart}+{itemCount}");
+            public override void OnItemRangeInserted(int positionStart, int itemCount) => Seen.Add($"inserted {positionStart}+{itemCount}");
         }
     }
 }

@@ -98,9 +98,12 @@ namespace ZenreVik.Tests
             var again = await repository.GetNotifications(bypassCache: true);
             Assert.Equal(new long[] { 104, 102, 101 }, again.Select(n => n.Id));
 
-            await repository.MarkNotificationsAsRead(102);
+            // 103 was deleted, so it is not cached: the cached list keeps its items.
+            var marked = await repository.MarkNotificationsAsRead(102, 103);
+            Assert.Equal(new long[] { 104, 102, 101 }, marked.Select(n => n.Id));
             var unread = await InjectorHelper.Get<INotificationService>().GetNotifications(new NotificationQuery { Unread = true, Deleted = false });
             Assert.Equal(new long[] { 104 }, unread.Select(n => n.Id));
+            Assert.EndsWith("&endDateAfter=2025-05-11", new NotificationQuery { EndDateAfter = "2025-05-11" }.ToString());
         }
 
         [Fact]

@@ -199,6 +199,16 @@ namespace ZenreVik.Tests
             await vm.Contests[0].GoToContestInfo.Execute();
             await TestApp.Until(() => urls.Count == 1);
             Assert.Equal(InjectorHelper.Get<Config>().TodayUrlBase + "hub/#/content/2015progresstravels", urls[0]);
+
+            // No browser once: the error is shown and the next info tap still opens the page.
+            Action<string> noBrowser = _ => throw new InvalidOperationException("No browser");
+            Browser.Opened += noBrowser;
+            await vm.Contests[1].GoToContestInfo.Execute();
+            Browser.Opened -= noBrowser;
+            await TestApp.Until(() => errors.Count == 2);
+            Assert.Equal(SharedResources.Error, errors[1]);
+            await vm.Contests[0].GoToContestInfo.Execute();
+            await TestApp.Until(() => urls.Count == 3);
         }
 
         [Fact]

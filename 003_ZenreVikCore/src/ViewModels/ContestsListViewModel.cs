@@ -66,7 +66,9 @@ namespace ZenreVik.Core.ViewModels
 
             shared
                 .MergeManyItems(x => x.GoToContestInfo)
-                .SelectMany(x => browser.OpenAsync(x.Item.ContestUrl).ToObservable()
+                // FromAsync turns a browser that throws at once into an error caught per tap, so a
+                // failed open leaves the next tap working.
+                .SelectMany(x => Observable.FromAsync(() => browser.OpenAsync(x.Item.ContestUrl))
                     .Catch<Unit, Exception>(e => HandleException(e, SharedResources.Error)))
                 .Subscribe();
 

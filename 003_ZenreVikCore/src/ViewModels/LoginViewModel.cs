@@ -94,7 +94,7 @@ namespace ZenreVik.Core.ViewModels
                 .Subscribe();
 
             // IsBusy also stays true once HasLoggedIn is set, so the screen remains busy after a
-            // successful login.
+            // successful login whose session was saved.
             Login
                 .IsExecuting
                 .ToPropertyEx(this, x => x.IsLoggingIn);
@@ -160,15 +160,18 @@ namespace ZenreVik.Core.ViewModels
                 .SelectMany(session =>
                 {
                     // HasLoggedIn is set just before this step, which disables Login for the rest
-                    // of this view model's life.
+                    // of this view model's life unless saving the session fails.
                     if (session.IsAuthenticated)
                     {
                         // The chosen mode is stored only after a successful authentication.
                         _preferences.Set("isUsingSwitchUser", IsLoginWithToken);
 
                         // The command yields true only after the session has been saved. A save
-                        // failure reaches ThrownExceptions.
-                        return _sessionManager.SaveSession(session).Select(_ => session.IsAuthenticated);
+                        // failure clears HasLoggedIn, so the user can retry, and reaches
+                        // ThrownExceptions.
+                        return _sessionManager.SaveSession(session)
+                            .Do(_ => { }, _ => HasLoggedIn = false)
+                            .Select(_ => session.IsAuthenticated);
                     }
                     else
                     {

@@ -99,6 +99,8 @@ namespace ZenreVik.Droid.Fragments
         {
             if (isViewModelBusy)
             {
+                // A fade still running is cancelled, so it does not hide the bar.
+                Binding.loading_bar_view.Animate().Cancel();
                 Binding.loading_bar_view.Visibility = ViewStates.Visible;
                 // Alpha is reset because a previous fade leaves it at 0.
                 Binding.loading_bar_view.Alpha = 1.0f;

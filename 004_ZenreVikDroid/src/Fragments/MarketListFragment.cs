@@ -93,6 +93,8 @@ namespace ZenreVik.Droid.Fragments
                             {
                                 if (isVisible)
                                 {
+                                    // A fade still running is cancelled, so it does not hide the bar.
+                                    Binding.loading_bar_view.Animate().Cancel();
                                     Binding.loading_bar_view.Visibility = ViewStates.Visible;
                                     Binding.loading_bar_view.Alpha = 1.0f;
                                 }

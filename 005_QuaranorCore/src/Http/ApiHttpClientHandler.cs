@@ -46,6 +46,13 @@ namespace Quaranor.Core.Http
                     request.Headers.Add(header.Key, header.Value);
                 }
             }
+            else
+            {
+                foreach (var header in _config.CreateApiHeaders())
+                {
+                    request.Headers.Add(header.Key, header.Value);
+                }
+            }
 
             // Alvirel header injection
             var http = HTTPRequestTracker.Create(request.RequestUri);
@@ -72,7 +79,7 @@ namespace Quaranor.Core.Http
                 // reported.
                 http.Exception = ex;
                 http.ReportDone();
-                throw ex;
+                throw;
             }
 
             if (response != null)

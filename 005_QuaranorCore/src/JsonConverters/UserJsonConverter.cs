@@ -10,7 +10,9 @@ namespace Quaranor.Core.JsonConverters
     {
         public User Deserialize(JsonReader reader)
         {
-            // The payload must be a JSON object; any other token fails this cast.
+            // A JSON null is no user. Otherwise the payload must be a JSON object; any other token
+            // fails this cast.
+            if (reader.TokenType == JsonToken.Null) return null;
             JObject data = (JObject)JToken.ReadFrom(reader);
             User user = new User();
 
@@ -80,11 +82,11 @@ namespace Quaranor.Core.JsonConverters
         /// <summary>
         /// Fills any missing date part from the current UTC clock, so a token with only year and
         /// monthOfYear gets today's day and time. Returns null only when the token itself is
-        /// absent.
+        /// absent or JSON null.
         /// </summary>
         private DateTimeOffset? ConvertDate(JToken token)
         {
-            if (token != null)
+            if (token != null && token.Type != JTokenType.Null)
             {
                 var now = DateTimeOffset.UtcNow;
                 var year = token.SelectToken("year")?.Value<int?>() ?? now.Year;

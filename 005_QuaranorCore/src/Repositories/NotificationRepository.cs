@@ -122,14 +122,15 @@ namespace Quaranor.Core.Repositories
                     }
 
                     // Each notification the service returns replaces the cached entry with the
-                    // same Id in place, so list order is kept.
+                    // same Id in place, so list order is kept. One that is not cached is skipped.
                     foreach (var updatedNotification in args.notifications)
                     {
                         var existingNotification = args.cachedNotifications
                             .FirstOrDefault(x => x.Id == updatedNotification.Id);
 
                         var index = args.cachedNotifications.IndexOf(existingNotification);
-                        args.cachedNotifications[index] = updatedNotification;
+                        if (index >= 0)
+                            args.cachedNotifications[index] = updatedNotification;
                     }
 
                     // The updated list is emitted after the write.

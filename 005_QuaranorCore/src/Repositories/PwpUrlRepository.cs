@@ -44,9 +44,10 @@ namespace Quaranor.Core.Repositories
                 .Where(reportData => reportData != null)
                 .Select(reportData =>
                 {
-                    // Only the first row is read. The column is found by name in VisibleColumns.
+                    // Only the first row is read, if there is one. The column is found by name in
+                    // VisibleColumns.
                     var index = reportData.VisibleColumns.IndexOf("pwpUrlList");
-                    if (reportData.Document[0][index].Value == null)
+                    if (reportData.Document.Count == 0 || reportData.Document[0][index].Value == null)
                     {
                         return new List<string>();
                     }

@@ -47,6 +47,7 @@ namespace Quaranor.Core.Droid.Activities
 
         private View _loadingView;
         private bool _isLoadingViewAnimating;
+        private IDisposable _upgradeCheck;
 
         /// <summary>
         /// Runs once per process before any subclass is built, so subclasses overriding
@@ -131,6 +132,8 @@ namespace Quaranor.Core.Droid.Activities
             LogTime("OnDestroy");
 
             Messenger.Dispose();
+            // A status that arrives after this no longer starts the upgrade screen from here.
+            _upgradeCheck?.Dispose();
 
             // The branding view is looked up by id here; a backdrop inflated without that id is
             // not disposed by this call.
@@ -278,10 +281,14 @@ namespace Quaranor.Core.Droid.Activities
 
             // Showing takes effect immediately and cancels a fade in progress; hiding fades over
             // 300 ms and ignores repeat requests while that fade runs.
-            if (isVisible && (_loadingView.Alpha != 1f))
+            if (isVisible && (_loadingView.Alpha != 1f || _isLoadingViewAnimating))
             {
                 // Keep in mind `Alpha` property is used in the ViewPropertyAnimator below
                 _loadingView.ClearAnimation();
+                // ClearAnimation leaves a property animation running, so the fade is cancelled
+                // here and its end action never hides the view.
+                _loadingView.Animate().Cancel();
+                _isLoadingViewAnimating = false;
                 _loadingView.Visibility = ViewStates.Visible;
                 _loadingView.Alpha = 1f;
             }
@@ -331,7 +338,7 @@ namespace Quaranor.Core.Droid.Activities
 
             // UpToDate is dropped; UpgradeRequired maps to true and UpgradeRecommended to false
             // before switching to the UI thread.
-            InjectorHelper.Get<IAppUpgradeManager>()
+            _upgradeCheck = InjectorHelper.Get<IAppUpgradeManager>()
                 .GetAppUpgradeStatus()
                 .Where(status => status != AppUpgradeStatus.UpToDate)
                 .Select(status => (status == AppUpgradeStatus.UpgradeRequired))

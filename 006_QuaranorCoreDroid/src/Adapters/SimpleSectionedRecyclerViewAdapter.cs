@@ -57,19 +57,24 @@ namespace Quaranor.Core.Droid.Adapters
             public override void OnItemRangeChanged(int positionStart, int itemCount)
             {
                 _adapter.mValid = _adapter.mBaseAdapter.ItemCount > 0;
-                _adapter.NotifyItemRangeChanged(positionStart, itemCount);
+                // Mapped to this adapter's positions; the range also covers headers between its
+                // first and last item.
+                var start = _adapter.PositionToSectionedPosition(positionStart);
+                _adapter.NotifyItemRangeChanged(start, _adapter.PositionToSectionedPosition(positionStart + itemCount - 1) - start + 1);
             }
 
+            // Headers stay at their sectioned positions while inserted or removed rows move the
+            // rest, which no range notice describes, so the whole list is redone.
             public override void OnItemRangeInserted(int positionStart, int itemCount)
             {
                 _adapter.mValid = _adapter.mBaseAdapter.ItemCount > 0;
-                _adapter.NotifyItemRangeInserted(positionStart, itemCount);
+                _adapter.NotifyDataSetChanged();
             }
 
             public override void OnItemRangeRemoved(int positionStart, int itemCount)
             {
                 _adapter.mValid = _adapter.mBaseAdapter.ItemCount > 0;
-                _adapter.NotifyItemRangeRemoved(positionStart, itemCount);
+                _adapter.NotifyDataSetChanged();
             }
         }
 

@@ -170,9 +170,12 @@ namespace Quaranor.Core.Droid.Fragments
 
             // Showing during a fade cancels it. The end action never runs, so the view stays
             // visible.
-            if (isVisible && _loadingView.Alpha != 1f)
+            if (isVisible && (_loadingView.Alpha != 1f || _isLoadingViewAnimating))
             {
                 _loadingView.ClearAnimation();
+                // ClearAnimation leaves a property animation running, so it is cancelled here.
+                _loadingView.Animate().Cancel();
+                _isLoadingViewAnimating = false;
                 _loadingView.Visibility = ViewStates.Visible;
                 _loadingView.Alpha = 1f;
             }
@@ -187,8 +190,7 @@ namespace Quaranor.Core.Droid.Fragments
                 animator.WithEndAction(new Runnable(() =>
                 {
                     _loadingView.Visibility = ViewStates.Gone;
-                    // Reset only on completion. A show that clears the animation first leaves the
-                    // flag set.
+                    // Reset on completion, or by a show that cancels the fade.
                     _isLoadingViewAnimating = false;
                 }));
 

@@ -175,9 +175,9 @@ namespace Quaranor.Core.Droid.Widget
                                int bottom)
         {
             base.OnLayout(changed, left, top, right, bottom);
-            // The flag takes the layout's changed value. OnSizeChanged also sets it, so bounds are
-            // recomputed only after a move or resize.
-            mForegroundBoundsChanged = changed;
+            // Set on every layout, including the one a new foreground or gravity requests with the
+            // size unchanged, so the next draw places the foreground again.
+            mForegroundBoundsChanged = true;
         }
 
         protected override void OnSizeChanged(int w, int h, int oldw, int oldh)

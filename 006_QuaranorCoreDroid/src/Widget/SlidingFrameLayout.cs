@@ -41,12 +41,14 @@ namespace Quaranor.Core.Droid.Widget
             // This handler runs once: it unsubscribes first, then reapplies the stored fraction
             // now that the size is known.
             ViewTreeObserver.PreDraw -= _xPreDrawHandler;
+            _xPreDrawHandler = null;
             SetXFraction(_xFraction);
         }
 
         private void OnYPreDraw(object sender, ViewTreeObserver.PreDrawEventArgs args)
         {
             ViewTreeObserver.PreDraw -= _yPreDrawHandler;
+            _yPreDrawHandler = null;
             SetYFraction(_yFraction);
         }
 
@@ -55,7 +57,7 @@ namespace Quaranor.Core.Droid.Widget
             return _xFraction;
         }
 
-        private void SetXFraction(float fraction)
+        public void SetXFraction(float fraction)
         {
             _xFraction = fraction;
             // Before the first layout the width is 0, so the fraction is stored and applied on a
@@ -82,7 +84,7 @@ namespace Quaranor.Core.Droid.Widget
             return _yFraction;
         }
 
-        private void SetYFraction(float fraction)
+        public void SetYFraction(float fraction)
         {
             _yFraction = fraction;
             // Same deferral as the X axis, keyed on height.

@@ -20,7 +20,7 @@ namespace Android.Views
     public class View : Java.Lang.Object, Drawable.ICallback, System.ComponentModel.INotifyPropertyChanged
     {
         internal ViewGroup ParentGroup;
-        internal ViewPropertyAnimator Running;
+        internal ViewPropertyAnimator Animator;
         internal ReactiveUI.ILayoutViewHost ViewHost;
 
         public View(Context context) { Context = context; }
@@ -76,10 +76,11 @@ namespace Android.Views
 
         internal virtual View Find(Func<View, bool> match) => match(this) ? this : null;
 
-        public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
+        /// <summary>The view's one property animator, as on the platform.</summary>
+        public ViewPropertyAnimator Animate() => Animator ??= new ViewPropertyAnimator(this);
 
-        /// <summary>Cancels a running fade: its end action never runs.</summary>
-        public void ClearAnimation() => Running?.Cancel();
+        /// <summary>Stops a view animation, of which the device runs none; a property animation goes on.</summary>
+        public void ClearAnimation() { }
 
         public void RequestLayout() { }
         public void Invalidate() { }
@@ -185,22 +186,25 @@ namespace Android.Views
         public ViewPropertyAnimator SetDuration(long duration) { _duration = duration; return this; }
         public ViewPropertyAnimator WithEndAction(Java.Lang.IRunnable runnable) { _endAction = runnable; return this; }
 
+        /// <summary>Starts what was set since the last start, in place of an animation still running.</summary>
         public void Start()
         {
-            _view.Running?.Cancel();
-            _view.Running = this;
+            Cancel();
+            var (alpha, endAction) = (_alpha, _endAction);
+            (_alpha, _endAction) = (null, null);
             _pending = Looper.MainLooper.Post(() =>
             {
-                _view.Running = null;
-                if (_alpha.HasValue) _view.Alpha = _alpha.Value;
-                _endAction?.Run();
+                _pending = null;
+                if (alpha.HasValue) _view.Alpha = alpha.Value;
+                endAction?.Run();
             }, TimeSpan.FromMilliseconds(_duration));
         }
 
-        internal void Cancel()
+        /// <summary>Stops the running animation where it is: its end action never runs.</summary>
+        public void Cancel()
         {
             _pending?.Dispose();
-            _view.Running = null;
+            _pending = null;
         }
     }
 

@@ -67,9 +67,9 @@ namespace Quaranor.Core.Api.Notifications
 		{
 			unchecked
 			{
-				var hashCode = App != null ? App.GetHashCode() : 0;
-				hashCode = (hashCode * 397) ^ (Locale != null ? Locale.GetHashCode() : 0);
-				hashCode = (hashCode * 397) ^ (Body != null ? Body.GetHashCode() : 0);
+				// Hashes the strings that Equals compares, so equal inputs hash alike.
+				var hashCode = ToQuery().GetHashCode();
+				hashCode = (hashCode * 397) ^ (Body != null && Body.Count > 0 ? ToBody().GetHashCode() : 0);
 				
 				return hashCode;
 			}

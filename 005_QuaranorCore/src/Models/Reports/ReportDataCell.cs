@@ -199,7 +199,8 @@ namespace Quaranor.Core.Models.Reports {
 		public bool Equals(ReportDataCell other) {
 			// All seven serialized members are compared, including SubReportParams through
 			// PostParams.Equals. GetHashCode hashes the same seven.
-			return Objects.Equals(Value, other.Value)
+			return other != null
+				&& Objects.Equals(Value, other.Value)
 				&& Objects.Equals(Type, other.Type)
 				&& Objects.Equals(Color, other.Color)
 				&& Objects.Equals(BackgroundColor, other.BackgroundColor)
