@@ -33,25 +33,15 @@ namespace Quaranor.Core.Http
             HttpRequestMessage request,
             CancellationToken cancellationToken)
         {
-            if (_authenticated)
-            {
-                var authToken = await _sessionManager.GetAuthToken();
+            var authToken = _authenticated ? await _sessionManager.GetAuthToken() : null;
 
-                // Without a token the plain API headers are still added, so the request goes out
-                // unauthenticated rather than failing.
-                foreach (var header in string.IsNullOrEmpty(authToken)
-                    ? _config.CreateApiHeaders()
-                    : _config.CreateAuthenticatedApiHeaders(authToken))
-                {
-                    request.Headers.Add(header.Key, header.Value);
-                }
-            }
-            else
+            // Without a token, or unauthenticated, the plain API headers are still added, so the
+            // request goes out unauthenticated rather than failing.
+            foreach (var header in string.IsNullOrEmpty(authToken)
+                ? _config.CreateApiHeaders()
+                : _config.CreateAuthenticatedApiHeaders(authToken))
             {
-                foreach (var header in _config.CreateApiHeaders())
-                {
-                    request.Headers.Add(header.Key, header.Value);
-                }
+                request.Headers.Add(header.Key, header.Value);
             }
 
             // Alvirel header injection
