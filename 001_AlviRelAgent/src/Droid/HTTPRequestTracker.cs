@@ -22,9 +22,7 @@ namespace AlviRel.Agent.Droid
 		public HTTPRequestTracker (Uri uri)
 		{
 			// The absolute form is needed because a Java URL cannot be built from a relative URI.
-			var url = uri.AbsoluteUri;
-			URL jUrl=new URL(url);
-			this.androidTracker = AlviRel.Agent.Droid.Binding.Instrumentation.BeginHttpRequest (jUrl);
+			this.androidTracker = AlviRel.Agent.Droid.Binding.Instrumentation.BeginHttpRequest (new URL (uri.AbsoluteUri));
 		}
 
 		public System.Exception Exception {
@@ -32,8 +30,7 @@ namespace AlviRel.Agent.Droid
 				this.exception = value;
 				// Only message, source and help link cross over; the managed stack trace is not
 				// passed to the native tracker.
-				var message = value.Message;
-				var jException = new Java.Lang.Throwable (message);
+				var jException = new Java.Lang.Throwable (value.Message);
 				jException.Source = value.Source;
 				jException.HelpLink = value.HelpLink;
 				androidTracker.WithThrowable(jException);
@@ -51,13 +48,12 @@ namespace AlviRel.Agent.Droid
             Dictionary<string,ArrayList> dict = new Dictionary<string, ArrayList>();
 			foreach (var pair in value)
 			{
-				var key = pair.Key;
 			    List<string> arrList=new List<string>();
 				foreach (var valueItem in pair.Value)
 				{
 					arrList.Add(valueItem);
 				}
-                dict.Add(key,new ArrayList(arrList));
+                dict.Add(pair.Key,new ArrayList(arrList));
 			}
 		    return new Java.Util.HashMap(dict);
 		}

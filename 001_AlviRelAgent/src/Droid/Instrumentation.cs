@@ -18,8 +18,7 @@ namespace AlviRel.Agent.Droid
 			AlviRel.Agent.Droid.Binding.Instrumentation.StartFromHybrid (configuration, hybridAgentType, hybridAgentVersion);
 			// Crash handlers are registered only after the native agent has started, so crash
 			// reports have somewhere to go.
-			var handler = new ADExceptionHandler ();
-			handler.Register ();
+			new ADExceptionHandler ().Register ();
 		}
 
 		public static void StartTimerWithName (string name)
