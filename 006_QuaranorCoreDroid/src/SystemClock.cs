@@ -14,8 +14,7 @@ namespace Quaranor.Core.Droid
         /// </summary>
         public SystemClock(Context context = null)
         {
-            var context1 = context ?? InjectorHelper.Get<Android.App.Application>();
-            this.Is24HourFormat = DateFormat.Is24HourFormat(context1);
+            this.Is24HourFormat = DateFormat.Is24HourFormat(context ?? InjectorHelper.Get<Android.App.Application>());
         }
     }
 }
