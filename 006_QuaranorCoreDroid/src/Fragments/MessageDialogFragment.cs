@@ -171,9 +171,7 @@ namespace Quaranor.Core.Droid.Fragments
             if (!string.IsNullOrEmpty(_neutralText))
                 builder.SetNeutralButton(_neutralText, (sender, args) => _messenger.Publish(new NeutralClickedMessage(this)));
 
-            var alert = builder.Create();
-
-            return alert;
+            return builder.Create();
         }
 
         public override void OnCancel(IDialogInterface dialog)
