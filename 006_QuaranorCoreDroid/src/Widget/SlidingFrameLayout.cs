@@ -75,8 +75,7 @@ namespace Quaranor.Core.Droid.Widget
                 return;
             }
 
-            var translationX = Width * fraction;
-            TranslationX = translationX;
+            TranslationX = Width * fraction;
         }
 
         public float GetYFraction()
@@ -99,8 +98,7 @@ namespace Quaranor.Core.Droid.Widget
                 return;
             }
 
-            var translationY = Height * fraction;
-            TranslationY = translationY;
+            TranslationY = Height * fraction;
         }
     }
 }
