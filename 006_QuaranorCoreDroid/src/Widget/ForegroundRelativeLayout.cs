@@ -72,12 +72,12 @@ namespace Quaranor.Core.Droid.Widget
                 {
                     // A gravity with no horizontal part gets Start, and one with no vertical part
                     // gets Top, so Gravity.Apply always has both axes. Fill already carries both.
-                    if (((int) value & (int) GravityFlags.RelativeHorizontalGravityMask) == 0)
+                    if ((value & GravityFlags.RelativeHorizontalGravityMask) == 0)
                     {
                         value |= GravityFlags.Start;
                     }
 
-                    if (((int) value & (int) GravityFlags.VerticalGravityMask) == 0)
+                    if ((value & GravityFlags.VerticalGravityMask) == 0)
                     {
                         value |= GravityFlags.Top;
                     }
