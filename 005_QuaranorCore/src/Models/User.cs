@@ -395,7 +395,7 @@ namespace Quaranor.Core.Models
         {
             // Covers the same properties as Equals, so a property added to one must be added to
             // the other. All are settable, so a User must not change while used as a hash key.
-            return (int)Hasher.Start
+            return Hasher.Start
                 .Add(Addresses)
                 .Add(ApplicationDate)
                 .Add(Country)

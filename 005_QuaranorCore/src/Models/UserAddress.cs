@@ -72,7 +72,7 @@ namespace Quaranor.Core.Models
         {
             // Uses the same properties as Equals, so keep the two lists in step. Do not change an
             // address while it is used as a hash key.
-            return (int)Hasher.Start
+            return Hasher.Start
                 .Add(AddressLine1)
                 .Add(AddressLine2)
                 .Add(AddressLine3)

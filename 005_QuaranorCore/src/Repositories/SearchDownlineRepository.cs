@@ -76,7 +76,7 @@ namespace Quaranor.Core.Repositories
                 .GetUser()
                 .Where(user => user != null)
                 .SelectMany(user => GetStartWithSearchReportResults(user.Id, startsWithQuery, bypassCache))
-                .DefaultIfEmpty((IList<StartWithSearchReportResult>) new List<StartWithSearchReportResult>());
+                .DefaultIfEmpty(new List<StartWithSearchReportResult>());
         }
 
         /// <summary>
