@@ -29,8 +29,7 @@ namespace Quaranor.Core.Services
             }
 
             var client = httpClientFactory.GetAuthenticatedHttpClient();
-            var baseUrl = $"{config.ESBUrlBase}";
-            client.BaseAddress = new Uri(baseUrl);
+            client.BaseAddress = new Uri(config.ESBUrlBase);
             // Multi sends collection query values as repeated keys (ids=1&ids=2); bodies are
             // written and read in camelCase.
             var settings = new RefitSettings

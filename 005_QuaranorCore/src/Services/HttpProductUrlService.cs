@@ -36,8 +36,7 @@ namespace Quaranor.Core.Services
             _config = config ?? InjectorHelper.Get<Config>();
 
             var client = httpClientFactory.GetAuthenticatedHttpClient();
-            var baseUrl = $"{_config.ESBUrlBase}";
-            client.BaseAddress = new Uri(baseUrl);
+            client.BaseAddress = new Uri(_config.ESBUrlBase);
 
             var settings = new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer(s_camelCaseSettings) };
             _api = RestService.For<IShortUrlApi>(client, settings);

@@ -33,8 +33,7 @@ namespace Quaranor.Core.Services
             }
 
             var client = httpClientFactory.GetAuthenticatedHttpClient();
-            var baseUrl = $"{config.AuthenticationUrlBase}";
-            client.BaseAddress = new Uri(baseUrl);
+            client.BaseAddress = new Uri(config.AuthenticationUrlBase);
 
             // Session calls use Json.NET with default settings; only the user calls need
             // UserJsonConverter.

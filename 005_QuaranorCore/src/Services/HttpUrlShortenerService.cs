@@ -26,8 +26,7 @@ namespace Quaranor.Core.Services
             }
 
             var client = httpClientFactory.GetAuthenticatedHttpClient();
-            var baseUrl = $"{config.ESBUrlBase}";
-            client.BaseAddress = new Uri(baseUrl);
+            client.BaseAddress = new Uri(config.ESBUrlBase);
 
             _api = RestService.For<IShortUrlApi>(client, new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer() });
         }

@@ -29,8 +29,7 @@ namespace Quaranor.Core.Services
             }
 
             var client = httpClientFactory.GetAuthenticatedHttpClient();
-            var baseUrl = $"{config.AuthenticationUrlBase}";
-            client.BaseAddress = new Uri(baseUrl);
+            client.BaseAddress = new Uri(config.AuthenticationUrlBase);
 
             // custom deserializer converter because server side user object is stringified json
             var rootObject = new JsonSerializerSettings
