@@ -39,14 +39,14 @@ namespace Quaranor.Core.Services
             // UserJsonConverter.
             _sessionApi = RestService.For<ISessionApi>(client, new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer() });
             // custom deserializer converter because server side user object is stringified json
-            var rootObject = new JsonSerializerSettings
+            var serializerSettings = new JsonSerializerSettings
             {
                 Converters = new List<JsonConverter>
                 {
                     new UserJsonConverter()
                 }
             };
-            var settings = new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer(rootObject) };
+            var settings = new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer(serializerSettings) };
             _userApi = RestService.For<IUserApi>(client, settings);
         }
 

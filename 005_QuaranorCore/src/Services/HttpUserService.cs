@@ -32,7 +32,7 @@ namespace Quaranor.Core.Services
             client.BaseAddress = new Uri(config.AuthenticationUrlBase);
 
             // custom deserializer converter because server side user object is stringified json
-            var rootObject = new JsonSerializerSettings
+            var serializerSettings = new JsonSerializerSettings
             {
                 Converters = new List<JsonConverter>
                 {
@@ -40,7 +40,7 @@ namespace Quaranor.Core.Services
                 }
             };
 
-            var settings = new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer(rootObject) };
+            var settings = new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer(serializerSettings) };
             _api = RestService.For<IUserApi>(client, settings);
         }
 
