@@ -22,12 +22,10 @@ namespace Quaranor.Core.Api.Notifications
 			}
 
 			// Null Deleted or Read values are left out of the JSON instead of being sent as null.
-			var body = JsonConvert.SerializeObject(Body, new JsonSerializerSettings
+			return JsonConvert.SerializeObject(Body, new JsonSerializerSettings
 			{
 				NullValueHandling = NullValueHandling.Ignore,
 			});
-
-			return body;
 		}
 
 		public string ToQuery()
@@ -37,9 +35,7 @@ namespace Quaranor.Core.Api.Notifications
 			arguments.Add($"app={(!string.IsNullOrEmpty(App) ? App : "quaranor-app")}");
 			arguments.Add($"locale={(!string.IsNullOrEmpty(Locale) ? Locale : "en_US")}");
 
-			var query = string.Join("&", arguments);
-
-			return query;
+			return string.Join("&", arguments);
 		}
 
 		/// <summary>
