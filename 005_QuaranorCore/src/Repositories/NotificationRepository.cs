@@ -158,8 +158,8 @@ namespace Quaranor.Core.Repositories
 
             // UTC kind converts to a zero-offset DateTimeOffset, so the comparison is between
             // instants.
-            var today = DateTime.Now.ToUniversalTime();
-            var anHourAgo = today.Subtract(TimeSpan.FromHours(1));
+            var nowInUtc = DateTime.Now.ToUniversalTime();
+            var anHourAgo = nowInUtc.Subtract(TimeSpan.FromHours(1));
 
             return cachedCreatedAt < anHourAgo;
         }
