@@ -1,6 +1,6 @@
 // Hand-kept in place of the resource designer Xamarin generates: the numbers of the resources in Resources/ beside
-// this file. Ids follow the one alphabetical table of the binding classes (type 0x7f08); the numbers the code writes
-// out (menu_settings, market_detail_container) keep their values. Ids for views the tables never numbered start at
+// this file. Ids follow the one alphabetical table of the binding classes (type 0x7f08); menu_settings and
+// market_detail_container keep their own numbers. Ids for views the tables never numbered start at
 // 0x7f080180. Ids shared with 006 (loading_bar, loading_bar_view, toolbar) have the same numbers there.
 namespace ZenreVik.Droid
 {

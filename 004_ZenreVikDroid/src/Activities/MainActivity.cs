@@ -129,7 +129,7 @@ namespace ZenreVik.Droid.Activities {
 			if (menu != null) {
 				// This id must match the one checked in OnOptionsItemSelected; the title is set
 				// from localized resources on every menu preparation.
-				var settingsMenu = menu.FindItem(2131230931);
+				var settingsMenu = menu.FindItem(Resource.Id.menu_settings);
 				settingsMenu.SetTitle(SharedResources.Settings.ToJavaString());
 			}
 			return true;
@@ -137,7 +137,7 @@ namespace ZenreVik.Droid.Activities {
 
 		public override bool OnOptionsItemSelected(IMenuItem item) {
 			var id = item.ItemId;
-			if (id == 2131230931) {
+			if (id == Resource.Id.menu_settings) {
 				_tracker.TrackNavigatedSettings();
 				StartActivity(SettingsActivity.CreateIntent(this));
 				return true;

@@ -79,7 +79,7 @@ namespace ZenreVik.Droid.Activities
                         {
                             fragment = new MarketDetailFragment { ViewModel = vm };
                             SupportFragmentManager.BeginTransaction()
-                                .Add(2131230927, fragment, "MarketDetailFragment")
+                                .Add(Resource.Id.market_detail_container, fragment, "MarketDetailFragment")
                                 .Commit();
                         }
                     }).DisposeWith(disposables);
@@ -108,7 +108,7 @@ namespace ZenreVik.Droid.Activities
         {
             var id = item.ItemId;
             // This id also navigates up to MainActivity, the same as Back.
-            if (id == 16908332) {
+            if (id == Android.Resource.Id.Home) {
                 NavigateUpTo(new Intent(this, typeof(MainActivity)));
                 return true;
             }

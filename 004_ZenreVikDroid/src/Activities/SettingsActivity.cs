@@ -50,7 +50,7 @@ namespace ZenreVik.Droid.Activities {
       /// class.
       /// </summary>
       public override bool OnOptionsItemSelected(IMenuItem item) {
-         if (item.ItemId == 16908332) {
+         if (item.ItemId == Android.Resource.Id.Home) {
             NavigateUpTo(new Intent(this, typeof(MainActivity)));
             return true;
          }
