@@ -1,6 +1,5 @@
 using Android.OS;
 using Android.Views;
-using AndroidX.AppCompat.App;
 using AndroidX.RecyclerView.Widget;
 using ZenreVik.Core.ViewModels;
 using ZenreVik.Droid.Activities;
@@ -11,7 +10,6 @@ using System.Reactive;
 using ICoordinatable = Quaranor.Core.Droid.ICoordinatable;
 using Interactions = Quaranor.Core.Droid.Interactions;
 using Binding;
-using ZenreVik.Core.Repositories;
 using ZenreVik.Core.Properties;
 
 namespace ZenreVik.Droid.Fragments
@@ -26,7 +24,7 @@ namespace ZenreVik.Droid.Fragments
         {
             // The view model is built with a null repository. Anything that would need report data
             // from it relies on the view model handling that null.
-            ViewModel = new AbccReportViewModel((IReportRepository)null);
+            ViewModel = new AbccReportViewModel(null);
             // Error messages are shown as snackbars through the host activity. This needs the
             // activity to implement ICoordinatable; otherwise Coordinatable is null.
             ViewModel.ShowErrorMessage.RegisterHandler(interaction =>
@@ -59,7 +57,7 @@ namespace ZenreVik.Droid.Fragments
         public override void OnActivityCreated(Bundle savedInstanceState)
         {
             base.OnActivityCreated(savedInstanceState);
-            ((AppCompatActivity)BaseActivity).SupportActionBar.Title = AppResources.CertificatesTitle;
+            BaseActivity.SupportActionBar.Title = AppResources.CertificatesTitle;
             Binding.list.SetLayoutManager(new LinearLayoutManager(Activity));
             // The adapter is given ReportItems directly, so the list follows that collection
             // instead of a copy.

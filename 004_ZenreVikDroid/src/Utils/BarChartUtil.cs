@@ -67,7 +67,7 @@ namespace ZenreVik.Droid.Utils
             };
             // Colours apply per stack segment in the same order as the entry arrays: carry-over
             // first, then volume.
-            barDataSet.SetColors((int)carryOverColor, (int)volumeColor);
+            barDataSet.SetColors(carryOverColor, volumeColor);
             barDataSet.SetDrawValues(shouldDrawValues);
             if (shouldShowLabels)
                 barDataSet.SetStackLabels(new string[] { AppResources.CarryOver, AppResources.Quantity });
