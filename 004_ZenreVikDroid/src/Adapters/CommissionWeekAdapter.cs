@@ -21,11 +21,11 @@ namespace ZenreVik.Droid.Adapters
             Func<CommissionWeekItemViewModel, ViewGroup, View> viewCreator,
             Func<CommissionWeekItemViewModel, ViewGroup, View> dropdownViewCreator,
             Action<CommissionWeekItemViewModel, View> viewInitializer = null,
-            Action<CommissionWeekItemViewModel, View> dropdownViewInitiazer = null)
+            Action<CommissionWeekItemViewModel, View> dropdownViewInitializer = null)
             : base(backingList, viewCreator, viewInitializer)
         {
             _dropdownViewCreator = dropdownViewCreator;
-            _dropdownViewInitializer = dropdownViewInitiazer;
+            _dropdownViewInitializer = dropdownViewInitializer;
         }
 
         public override View GetDropDownView(int position, View convertView, ViewGroup parent)
