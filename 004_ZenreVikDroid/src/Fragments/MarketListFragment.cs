@@ -165,15 +165,15 @@ namespace ZenreVik.Droid.Fragments
 
         public override void OnPrepareOptionsMenu(IMenu menu)
         {
-            var menuItem = menu.FindItem(Resource.Id.action_change_sort_order);
+            var sortAscendingItem = menu.FindItem(Resource.Id.action_change_sort_order);
             // Only one sort item is visible at a time: the action that would reverse the current
             // order.
-            menuItem.SetVisible(!ViewModel.SortAscending);
-            menuItem.SetTitle(AppResources.SortAscending);
+            sortAscendingItem.SetVisible(!ViewModel.SortAscending);
+            sortAscendingItem.SetTitle(AppResources.SortAscending);
 
-            var menuItem2 = menu.FindItem(Resource.Id.action_change_sort_order1);
-            menuItem2.SetVisible(ViewModel.SortAscending);
-            menuItem2.SetTitle(AppResources.SortDescending);
+            var sortDescendingItem = menu.FindItem(Resource.Id.action_change_sort_order1);
+            sortDescendingItem.SetVisible(ViewModel.SortAscending);
+            sortDescendingItem.SetTitle(AppResources.SortDescending);
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
