@@ -57,8 +57,7 @@ namespace ZenreVik.Droid.Activities {
 			_abccReport ?? (_abccReport = new AbccReportFragment());
 
 		public static Intent CreateIntent(Context context) {
-			var intent = new Intent(context, typeof(MainActivity));
-			return intent;
+			return new Intent(context, typeof(MainActivity));
 		}
 
 		/// <summary>
@@ -92,7 +91,7 @@ namespace ZenreVik.Droid.Activities {
 			// The subscriptions live only while the activity is active and are disposed when it is
 			// deactivated.
 			this.WhenActivated(disposables => {
-				(this).WhenAnyValue(x => x.ViewModel.IsFpvVisible)
+				this.WhenAnyValue(x => x.ViewModel.IsFpvVisible)
 					.Where(isFpvVisible => isFpvVisible)
 					.Subscribe(_ => {
 						MakeFpvVisible();

@@ -76,8 +76,7 @@ namespace ZenreVik.Droid.Fragments
                 // The info item opens the certificate FAQ screen. Any other item falls through to
                 // the base handling.
                 case Resource.Id.report_info:
-                    var intent = AbccFaqActivity.CreateIntent(Activity);
-                    StartActivity(intent);
+                    StartActivity(AbccFaqActivity.CreateIntent(Activity));
                     return true;
             }
             return base.OnOptionsItemSelected(item);
