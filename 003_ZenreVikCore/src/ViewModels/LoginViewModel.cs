@@ -164,7 +164,7 @@ namespace ZenreVik.Core.ViewModels
                     if (session.IsAuthenticated)
                     {
                         // The chosen mode is stored only after a successful authentication.
-                        _preferences.Set("isUsingSwitchUser", IsLoginWithToken);
+                        _preferences.Set(Constants.PreferenceKeyIsUsingSwitchUser, IsLoginWithToken);
 
                         // The command yields true only after the session has been saved. A save
                         // failure clears HasLoggedIn, so the user can retry, and reaches
