@@ -90,7 +90,7 @@ namespace ZenreVik.Core.ViewModels
             Login
                 .ThrownExceptions
                 .SelectMany(e => ralvoviaApp.HandleException(e))
-                .SelectMany(ex => HandleShowErrorMessage(SharedResources.ErrorMessageCouldNotAuthenticate))
+                .SelectMany(_ => HandleShowErrorMessage(SharedResources.ErrorMessageCouldNotAuthenticate))
                 .Subscribe();
 
             // IsBusy also stays true once HasLoggedIn is set, so the screen remains busy after a
