@@ -22,8 +22,8 @@ namespace ZenreVik.Core.ViewModels
 
         public FpvReportCellViewModel(ReportData report, IList<ReportDataCell> row, string shopUrl, IBrowser browser)
         {
-            var epxirationColumnNumber = report.VisibleColumns.IndexOf(ColumnExpirationDate);
-            var value = row[epxirationColumnNumber].Value;
+            var expirationColumnNumber = report.VisibleColumns.IndexOf(ColumnExpirationDate);
+            var value = row[expirationColumnNumber].Value;
 
             // Only a boxed long is read as a timestamp. Anything else leaves expiry, amount and
             // ShopSelected unset, so ShopSelected stays null.

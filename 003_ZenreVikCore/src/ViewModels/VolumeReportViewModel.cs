@@ -53,7 +53,7 @@ namespace ZenreVik.Core.ViewModels
 		public IObservable<bool> Refresh => RefreshData.IsExecuting;
 		public Interaction<string, Unit> ShowErrorMessage { get; }
 
-		private readonly bool _enableEnagagedQV;
+		private readonly bool _enableEngagedQV;
 
 		public VolumeReportViewModel(IReportRepository reportRepository = null, IRalvoviaApp ralvoviaApp = null, ViewModelActivator activator = null) : base(activator)
 		{
