@@ -33,8 +33,8 @@ namespace ZenreVik.Core.ViewModels
             // The value is Unix epoch milliseconds in UTC, shown in local time; for example
             // 86400000 is 1970-01-02 00:00 UTC.
             var timestamp = (long)Convert.ToDouble(value);
-            var dateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            var date = dateTime.AddMilliseconds((double) timestamp).ToLocalTime();
+            var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            var date = epoch.AddMilliseconds(timestamp).ToLocalTime();
 
             // Negative for dates already past, so expired entries also raise the warning.
             IsExpirationLessThan30Days = (date - DateTime.Now).TotalDays < 30;
