@@ -44,12 +44,11 @@ namespace ZenreVik.Core.ViewModels
         /// </summary>
         public ContestCellViewModel(Contest contest, Config config)
         {
-            var contestId = contest.ContestId;
             ContestUrl = contest.GetContestUrl(config);
             
             OptIn = ReactiveCommand.Create(() => Unit.Default);
             GoToContestInfo = ReactiveCommand.Create(() => Unit.Default);
-            Id = contestId;
+            Id = contest.ContestId;
             Title = contest.ContestStats.Description;
             Description = contest.ContestStats.PrizeLevel ?? String.Empty;
             Information = contest.Information ?? String.Empty;
