@@ -51,7 +51,7 @@ namespace ZenreVik.Core.ViewModels
             // its inner subscription. Sorting by the padded label keeps numeric order.
             _reportItemsCache
                 .Connect()
-                .Transform(presentation => new AbccReportCellViewModel(presentation))
+                .Transform(reportItem => new AbccReportCellViewModel(reportItem))
                 .DisposeMany()
                 .Sort(SortExpressionComparer<AbccReportCellViewModel>.Ascending(x => x.MarketLabel))
                 .ObserveOn(RxApp.MainThreadScheduler)
