@@ -23,7 +23,7 @@ namespace ZenreVik.Core.JsonConverters
             var items = JToken.Load(reader);
 
             // A missing bcIndex becomes 0, so a real index 0 and an absent one look alike.
-            var abccReport = items.Select(x => new AbccReportItem
+            return items.Select(x => new AbccReportItem
             {
                 BusinessCenterIndex = x.SelectToken("availableReEntry.bcIndex")?.Value<int?>() ?? 0,
                 ReEntryCertificates = x.SelectToken("reEntryCertificates")?.Select(certificate =>
@@ -48,8 +48,6 @@ namespace ZenreVik.Core.JsonConverters
                     return placementCertificate;
                 }).ToList()
             }).ToList();
-
-            return abccReport;
         }
     }
 }
