@@ -303,7 +303,7 @@ namespace ZenreVik.Tests
             await using var server = await TestApp.StartWithServer();
             await TestApp.SignIn("7001234", "wei-2025");
             AppInfo.VersionString = "1.2.0";
-            var vm = new SettingsViewModel(device: new TestDevice(), cultureInfo: new TestCultureConverter());
+            var vm = new SettingsViewModel(device: new TestDevice(), cultureConverter: new TestCultureConverter());
             var links = Messages(vm.OpenLink);
             var calls = Messages(vm.OpenPhoneApp);
             var emails = new List<Quaranor.Core.Models.EmailMessage>();

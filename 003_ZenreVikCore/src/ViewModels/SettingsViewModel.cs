@@ -47,11 +47,11 @@ namespace ZenreVik.Core.ViewModels
             ISessionManager sessionManager = null,
             IApp app = null,
             IDevice device = null,
-            ICultureConverter cultureInfo = null,
+            ICultureConverter cultureConverter = null,
             ViewModelActivator activator = null) : base(activator)
         {
             sessionManager = sessionManager ?? InjectorHelper.Get<ISessionManager>();
-            cultureInfo = cultureInfo ?? InjectorHelper.Get<ICultureConverter>();
+            cultureConverter = cultureConverter ?? InjectorHelper.Get<ICultureConverter>();
 
             // Read once at construction, so a later session change is not reflected.
             UserId = sessionManager.UserId;
@@ -85,7 +85,7 @@ namespace ZenreVik.Core.ViewModels
                     device,
                     UserId,
                     UserMarket,
-                    cultureInfo.GetCurrentCultureInfo().Name);
+                    cultureConverter.GetCurrentCultureInfo().Name);
 
                 return OpenEmailApp.Handle(emailMessage);
             });
