@@ -35,7 +35,7 @@ namespace ZenreVik.Droid.Activities
             // The theme has to be switched before base.OnCreate, since Android applies the theme
             // while the activity's views are created.
             var preferences = InjectorHelper.Get<IPreferences>();
-           if(preferences.Get("isUsingSwitchUser", false))
+           if(preferences.Get(ZenreVik.Core.Constants.PreferenceKeyIsUsingSwitchUser, false))
             {
                 SetTheme(Resource.Style.AppTheme_NoActionBar_ConferencePurple);
             }
